@@ -7,7 +7,7 @@ using Library_SpriteStudio;
 /********************************************
  LittlePig
  ********************************************/
-public class LittlePig : Pig
+public partial class LittlePig : Pig
 {
 	public enum eFEED_STATE
 	{
@@ -16,7 +16,7 @@ public class LittlePig : Pig
 		START_FEED,		// 給餌開始
 		FEEDING,		// 給餌中
 		PUSHED,			// おしあいっこ中
-		MAX
+		MAX,IGNORE
 	}
 
 	public enum eFEED_GO_BOOBS_STATE
@@ -56,7 +56,7 @@ public class LittlePig : Pig
 		ROLLING_LONGER_END				= TAG_ROLLING_LONGER | (1 << 2),
 		
 		CLOUCHY_START					= TAG_CLOUCHY | (1 << 0),
-		CLOUCHY_END						= TAG_CLOUCHY | (1 << 1)
+		CLOUCHY_END						= TAG_CLOUCHY | (1 << 1),IGNORE
 	}
 	
 	private delegate void FuncA();

@@ -139,7 +139,7 @@ public class Rabbit : Penguin
             if(d.IsMaster(DATA_ID, WALK_FR, 0)){
                 if(_state != ExObject.eSTATE.TURN && _state != ExObject.eSTATE.EATING && _state != ExObject.eSTATE.SLEEP){
                     bool stay = false;
-                    if(_pm._event != PigManager.eEVENT.STATUS && _state != ExObject.eSTATE.STAY){
+                    if(_pm._event != PigManager.ePIG_EVENT.STATUS && _state != ExObject.eSTATE.STAY){
                         // The rabbit stops walking when it touches more than one same-kind or
                         // other-kind friend, but only if the food is not in its normal state or
                         // the rabbit wants no food.

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// The collection tab.
+/// </summary>
+public class CollectionManager : Module
+{
+	// Where the piglet goes to stand on a pedestal.
+	public Vector2 ValidPedestalPos( LittlePig lp )
+	{
+		return default(Vector2);	// TODO J5
+	}
+}

@@ -1,0 +1,2 @@
+// Imported by LittlePig.3.cs; holds no type.
+namespace ExEventNamespace {}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Names of the game's stages.
+/// </summary>
+public class GameData
+{
+	public enum eOPENING
+	{
+		NORMAL	= 0
+	}
+}
