@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The collection tab.
 /// </summary>
-public class CollectionManager : Module
+public class CollectionManager : TabManager
 {
 	// Where the piglet goes to stand on a pedestal.
 	public Vector2 ValidPedestalPos( LittlePig lp )

@@ -42,6 +42,11 @@ public class ParentPig : Pig
 		return (int)tag == ( (int)val & 0xf000 );
 	}
 
+	public void ChangeTab( PigManager.eTAB tab )
+	{
+		SetShadowColor( tab );
+	}
+
 	public bool IsTouching( Collider2D col )
 	{
 		return false;	// TODO J5

@@ -1,7 +1,7 @@
 /// <summary>
 /// The status tab: the friendship tree's buttons and the walk over a mastered node's unlocks.
 /// </summary>
-public class StatusManager : Module
+public class StatusManager : TabManager
 {
 	public void UnlockRemove( DataStatus.sUNLOCK unlock )
 	{

@@ -286,18 +286,18 @@ public static class Utils
 	#region "sprite"
 	public static Script_SpriteStudio_Root GetChildSpriteStudioRoot( GameObject obj, string name )
 	{
-		return null;	// TODO J3
+		return Library_SpriteStudio.Utility.Parts.RootGetChild( obj.transform.FindChild( name ).gameObject );
 	}
 
 	public static int AnimationNo( Script_SpriteStudio_Root sprite, string name )
 	{
-		return 0;	// TODO J3
+		return sprite.IndexGetAnimation( name );
 	}
 
 	// (sprite, animation no, play count, start frame, speed (-1 = reverse), style, start label, start offset, end label, end offset)
 	public static void AnimationPlay( Script_SpriteStudio_Root sprite, int no, int times, int frame_initial, float rate, Script_SpriteStudio_Root.PlayStyle style, string label_start, int offset_start, string label_end, int offset_end )
 	{
-		// TODO J3
+		sprite.AnimationPlay( no, times, frame_initial, rate, style, label_start, offset_start, label_end, offset_end );
 	}
 	#endregion
 }

@@ -1,0 +1,217 @@
+// The start: does the engine's part only. It builds the scene that the scripts look up by name and
+// type (blank placeholder sprites), runs the frame loop with input from a file, and prints the screen.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main( string[] args )
+	{
+		int frames = 600, seed = 1;
+		string input = null, prefs = Path.Combine( Path.GetTempPath(), "pig_prefs.txt" );
+		Screen.width = 1080; Screen.height = 1920;
+		for( int i = 0; i + 1 < args.Length; i += 2 )
+		{
+			if( args[i] == "--frames" ){ frames = int.Parse( args[i+1] ); }
+			else if( args[i] == "--screen" ){ string[] wh = args[i+1].Split( 'x' ); Screen.width = int.Parse( wh[0] ); Screen.height = int.Parse( wh[1] ); }
+			else if( args[i] == "--input" ){ input = args[i+1]; }
+			else if( args[i] == "--prefs" ){ prefs = args[i+1]; }
+			else if( args[i] == "--seed" ){ seed = int.Parse( args[i+1] ); }
+		}
+		Debug.Sink = line => Console.WriteLine( Time.frameCount + " " + line );
+		UnityEngine.Random.InitState( seed );
+		PlayerPrefs.Load( prefs );
+		Build();
+		Run( frames, input == null ? new string[0] : File.ReadAllLines( input ), Show );
+		Show();
+		return Engine.Errors.Count == 0 ? 0 : 1;
+	}
+
+	// Runs the frames, feeding the input lines "FRAME tap PATH", "FRAME down|move|up X Y", "FRAME screen W H", "FRAME show".
+	public static void Run( int frames, string[] lines, Action show )
+	{
+		Vector3 mouse = Vector3.zero;
+		bool pressed = false;
+		int release = -1;
+		for( int f = 0; f < frames; f++ )
+		{
+			if( f == release ){ pressed = false; }
+			foreach( string line in lines )
+			{
+				string[] w = line.Split( ' ', StringSplitOptions.RemoveEmptyEntries );
+				if( w.Length < 2 || w[0] != f.ToString() ){ continue; }
+				if( w[1] == "tap" ){ mouse = Camera.main.WorldToScreenPoint( GameObject.Find( w[2] ).transform.position ); pressed = true; release = f + 1; }
+				else if( w[1] == "screen" ){ Screen.width = int.Parse( w[2] ); Screen.height = int.Parse( w[3] ); }
+				else if( w[1] == "show" ){ show?.Invoke(); }
+				else{ mouse = new Vector3( float.Parse( w[2] ), float.Parse( w[3] ), 0 ); pressed = w[1] != "up"; }
+			}
+			Input.Feed( mouse, pressed );
+			Engine.Step();
+		}
+	}
+
+	// Every active object that shows something, with its world position and its game component's state.
+	public static void Show()
+	{
+		foreach( GameObject go in Engine.AllObjects() )
+		{
+			if( !go.activeInHierarchy ){ continue; }
+			string shown = "";
+			TextMesh text = go.GetComponent<TextMesh>();
+			if( text != null ){ shown += " text \"" + text.text + "\" " + text.color; }
+			SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
+			if( sr != null ){ shown += " sprite " + sr.color; }
+			Script_SpriteStudio_Root root = go.GetComponent<Script_SpriteStudio_Root>();
+			if( root != null ){ shown += " " + root.Describe(); }
+			foreach( Module m in go.GetComponents<Module>() )
+			{
+				foreach( string name in new[]{ "_state", "_table_state", "running" } )
+				{
+					FieldInfo fi = m.GetType().GetField( name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic );
+					if( fi != null ){ shown += " " + name + "=" + fi.GetValue( m ); }
+				}
+			}
+			if( shown != "" ){ Console.WriteLine( Time.frameCount + " screen " + FullName( go.transform ) + " @" + go.transform.position + shown ); }
+		}
+	}
+
+	static string FullName( Transform t )
+	{
+		return t.parent == null ? t.name : FullName( t.parent ) + "/" + t.name;
+	}
+
+	public static GameObject Obj( Transform parent, string name, float x = 0, float y = 0 )
+	{
+		GameObject go = new GameObject( name );
+		go.transform.parent = parent;
+		go.transform.localPosition = new Vector3( x, y, 0 );
+		return go;
+	}
+
+	// The object at path under parent, made where missing.
+	public static Transform Chain( Transform parent, string path )
+	{
+		foreach( string name in path.Split( '/', StringSplitOptions.RemoveEmptyEntries ) )
+		{
+			Transform t = parent.FindChild( name );
+			parent = t != null ? t : Obj( parent, name ).transform;
+		}
+		return parent;
+	}
+
+	// A blank placeholder sprite root at path under parent.
+	public static Script_SpriteStudio_Root Sprite( Transform parent, string path )
+	{
+		return Chain( parent, path ).gameObject.AddComponent<Script_SpriteStudio_Root>();
+	}
+
+	public static T Box<T>( GameObject go, float w, float h ) where T : Component, new()
+	{
+		go.AddComponent<BoxCollider2D>().size = new Vector2( w, h );
+		return go.AddComponent<T>();
+	}
+
+	public static void Circle( GameObject go, float r )
+	{
+		go.AddComponent<CircleCollider2D>().radius = r;
+	}
+
+	// The scene: only what the scripts look up by name or type.
+	public static void Build()
+	{
+		Engine.Reset();
+		new GameObject( "Manager" ).AddComponent<Data>();
+		GameObject character = new GameObject( "Character" );
+		Transform camera = Obj( character.transform, "Camera" ).transform;
+		camera.localScale = new Vector3( 0.01f, 0.01f, 1 );	// the view's units are a hundredth of the camera's
+		Transform view = Obj( camera, "View" ).transform;
+		Transform ui = Obj( view, "UI" ).transform;
+		for( PigManager.eTAB t = PigManager.eTAB.MAIN; t <= PigManager.eTAB.MODE_5; t++ )
+		{
+			GameObject icon = Obj( ui, "Icon_" + t, -250 + 100 * (int)t, 0 );
+			icon.AddComponent<BoxCollider2D>().size = new Vector2( 90, 90 );
+			icon.layer = LayerMask.NameToLayer( "UI" );
+			icon.SetActive( t != PigManager.eTAB.MODE_3 && t != PigManager.eTAB.MODE_4 );
+		}
+		Obj( view, "AREA_LIMIT_L_TOP" ).AddComponent<AreaLimit>();
+		Obj( view, "AREA_LIMIT_R_BOTTOM" ).AddComponent<AreaLimit>();
+		Obj( view, "Hole", -200, -150 ).AddComponent<Hole>();
+		Obj( view, "PlayArea" ).AddComponent<PlayArea>();
+		Obj( view, "ZOrder" ).AddComponent<ZOrderManager>();
+
+		GameObject parent = Obj( view, "ParentPig", 0, 50 );
+		parent.AddComponent<AudioSource>();
+		foreach( string c in new[]{ "collider", "core", "flat", "collider_L", "collider_R" } ){ Obj( parent.transform, c ).AddComponent<BoxCollider2D>().size = new Vector2( 120, 60 ); }
+		foreach( string c in new[]{ "ForeFoot_L_Top", "ForeFoot_R_Top", "BackFoot_L_Top", "BackFoot_R_Top" } ){ Obj( Obj( parent.transform, c ).transform, "collider" ).AddComponent<BoxCollider2D>().size = new Vector2( 20, 20 ); }
+		parent.AddComponent<EventParentPig>();
+		for( int n = 0; n < 10; n++ )
+		{
+			GameObject lp = Obj( view, "LittlePig_" + n );
+			lp.AddComponent<AudioSource>();
+			Circle( Obj( lp.transform, "collider" ), 15 );
+			lp.AddComponent<EventLittlePig>().no = n;
+		}
+		for( int n = 1; n <= 4; n++ )
+		{
+			GameObject rb = Obj( view, "Rabbit_" + n );
+			Circle( Obj( rb.transform, "collider" ), 15 );
+			Sprite( rb.transform, "body/rabbit" );
+			Chain( rb.transform, "body/rabbit/body/shoulder/face" );
+			Sprite( rb.transform, "legs/rabbit" );
+			Sprite( rb.transform, "rabbit_shadow" );
+			rb.AddComponent<Feelings>();
+			rb.AddComponent<Rabbit>();
+		}
+
+		GameObject balloon = Obj( view, "Balloon" );
+		Sprite( balloon.transform, "balloon" );
+		Sprite( Obj( balloon.transform, "balloon_shadow" ).transform, "" );
+		Sprite( Obj( balloon.transform, "balloon_shadow" ).transform, "" );
+		Circle( balloon, 30 );
+		balloon.AddComponent<AudioSource>();
+		balloon.AddComponent<Balloon>();
+
+		GameObject meal = Obj( view, "MealTable", 0, -200 );
+		for( int n = 0; n < 7; n++ ){ Box<FoodButton>( Obj( meal.transform, "food", -180 + 60 * n, 0 ), 50, 50 ); }
+		GameObject line = Obj( meal.transform, "Line" );
+		float[,] lines = { { 0, 80 }, { 0, -80 }, { -250, 0 }, { 250, 0 } };	// T, B, L, R
+		for( int n = 0; n < 4; n++ ){ Sprite( Obj( line.transform, "status_label", lines[n, 0], lines[n, 1] ).transform, "" ); }
+		Box<TableMini>( Obj( meal.transform, "Pedestal", 0, 40 ), 60, 20 );
+		Sprite( meal.transform, "food_text" );
+		meal.AddComponent<FoodManager>();
+		meal.AddComponent<MealTable>();
+
+		GameObject setting = Obj( view, "Setting", 0, -200 );
+		string[] buttons = { "Volume", "Review", "Recommend", "Alpaca", "LangEn", "LangJa", "LangKo", "LangCn" };
+		for( int n = 0; n < buttons.Length; n++ ){ Box<SettingButton>( Obj( setting.transform, buttons[n], -210 + 60 * n, 0 ), 50, 40 ); }
+		Box<DlButton>( Obj( setting.transform, "DL", 0, 60 ), 50, 30 );
+		for( int n = 0; n < 4; n++ ){ Sprite( Obj( setting.transform, "setting_text" ).transform, "" ); }
+		setting.AddComponent<AudioSource>();
+		setting.AddComponent<AudioSource>();
+		setting.AddComponent<SettingManager>();
+
+		Obj( view, "Status" ).AddComponent<StatusManager>();
+		Obj( view, "Collection" ).AddComponent<CollectionManager>();
+		GameObject bgm = Obj( view, "BGM" );
+		bgm.AddComponent<AudioSource>();
+		bgm.AddComponent<BgmManager>();
+		GameObject text = Obj( view, "AddPointText" );
+		text.AddComponent<TextMesh>();
+		text.AddComponent<AddPointText>();
+		character.AddComponent<PigManager>();
+
+		GameObject skip = new GameObject( "Skip" );
+		skip.SetActive( false );
+		skip.layer = LayerMask.NameToLayer( "UI" );
+		skip.AddComponent<SpriteRenderer>();
+		Box<Skip>( skip, 120, 60 );
+		Resources.Register( "prefab/Skip", skip );
+		GameObject effect = new GameObject( "Effect" );
+		effect.SetActive( false );
+		effect.AddComponent<Effect>();
+		Resources.Register( "prefab/Effect", effect );
+	}
+}
