@@ -66,6 +66,7 @@ public static class Program
 			if( sr != null ){ shown += " sprite " + sr.color; }
 			Script_SpriteStudio_Root root = go.GetComponent<Script_SpriteStudio_Root>();
 			if( root != null ){ shown += " " + root.Describe(); }
+			foreach( AudioSource a in go.GetComponents<AudioSource>() ){ if( a.isPlaying ){ shown += " sound playing"; } }
 			foreach( Module m in go.GetComponents<Module>() )
 			{
 				foreach( string name in new[]{ "_state", "_table_state", "running" } )
@@ -119,6 +120,45 @@ public static class Program
 		go.AddComponent<CircleCollider2D>().radius = r;
 	}
 
+	// A friend: its collider (layer FRIEND, pointing back at it), feelings, shadow (sheet "run" of 121 frames) and the
+	// sprites at paths with their sheets "<sheet><direction 1-9>" of 70 frames (placeholder art).
+	public static T Friend<T>( Transform view, string name, string shadow, string[] sheets, params string[] paths ) where T : Chick, new()
+	{
+		GameObject go = Obj( view, name );
+		GameObject col = Obj( go.transform, "collider" );
+		Circle( col, 15 );
+		col.layer = LayerMask.NameToLayer( "FRIEND" );
+		Sprite( go.transform, shadow ).SetAnimationLength( "run", 121 );
+		foreach( string path in paths )
+		{
+			Script_SpriteStudio_Root sprite = Sprite( go.transform, path );
+			foreach( string sheet in sheets ){ for( int dir = 1; dir <= 9; dir++ ){ sprite.SetAnimationLength( sheet + dir, 70 ); } }
+		}
+		go.AddComponent<Feelings>();
+		T friend = go.AddComponent<T>();
+		col.AddComponent<GenericCollider>()._gt = friend;
+		return friend;
+	}
+
+	// A table's look: its surface, side and shadow sprites.
+	public static void Look( Transform table )
+	{
+		foreach( string part in new[]{ "surface", "side", "shadow" } ){ Sprite( table, part ); }
+	}
+
+	// A pig: its cry, feelings, the sprites of its lower and upper body with their shadows (the face under the upper one),
+	// and its collider of a piglet's size.
+	public static GameObject PigObj( Transform view, string name, float x, float y )
+	{
+		GameObject go = Obj( view, name, x, y );
+		go.AddComponent<AudioSource>();
+		go.AddComponent<Feelings>();
+		foreach( string s in new[]{ "lower/pig", "lower/pig_shadow", "upper/pig", "upper/pig_shadow" } ){ Sprite( go.transform, s ); }
+		Chain( go.transform, "upper/pig/face" );
+		Obj( go.transform, "collider" ).AddComponent<BoxCollider2D>().size = new Vector2( 34, 14 );
+		return go;
+	}
+
 	// The scene: only what the scripts look up by name or type.
 	public static void Build()
 	{
@@ -138,35 +178,47 @@ public static class Program
 		}
 		Obj( view, "AREA_LIMIT_L_TOP" ).AddComponent<AreaLimit>();
 		Obj( view, "AREA_LIMIT_R_BOTTOM" ).AddComponent<AreaLimit>();
-		Obj( view, "Hole", -200, -150 ).AddComponent<Hole>();
-		Obj( view, "PlayArea" ).AddComponent<PlayArea>();
+		GameObject hole = Obj( view, "Hole", -200, -150 );
+		Sprite( hole.transform, "hole" );
+		hole.AddComponent<Hole>();
+		Obj( view, "PlayArea", 0, 100 ).AddComponent<PlayArea>();
 		Obj( view, "ZOrder" ).AddComponent<ZOrderManager>();
 
-		GameObject parent = Obj( view, "ParentPig", 0, 50 );
-		parent.AddComponent<AudioSource>();
-		foreach( string c in new[]{ "collider", "core", "flat", "collider_L", "collider_R" } ){ Obj( parent.transform, c ).AddComponent<BoxCollider2D>().size = new Vector2( 120, 60 ); }
-		foreach( string c in new[]{ "ForeFoot_L_Top", "ForeFoot_R_Top", "BackFoot_L_Top", "BackFoot_R_Top" } ){ Obj( Obj( parent.transform, c ).transform, "collider" ).AddComponent<BoxCollider2D>().size = new Vector2( 20, 20 ); }
+		// The parent: a pig three times a piglet's size; her body's core and back (flat), the plates at her sides and under her feet.
+		GameObject parent = PigObj( view, "ParentPig", 0, 50 );
+		parent.transform.localScale = new Vector3( 3, 3, 1 );
+		parent.transform.FindChild( "collider" ).GetComponent<BoxCollider2D>().size = new Vector2( 40, 20 );
+		float[,] box = { { 0, -2, 30, 12 }, { 0, 8, 26, 6 }, { -26, 0, 10, 18 }, { 26, 0, 10, 18 }, { -12, -9, 6, 6 }, { -9, -11, 6, 6 }, { 11, -9, 6, 6 }, { 14, -11, 6, 6 } };
+		string[] names = { "core", "flat", "collider_L", "collider_R", "ForeFoot_L_Top/collider", "ForeFoot_R_Top/collider", "BackFoot_L_Top/collider", "BackFoot_R_Top/collider" };
+		for( int n = 0; n < names.Length; n++ )
+		{
+			Transform t = Chain( parent.transform, names[n] );
+			( n < 4 ? t : t.parent ).localPosition = new Vector3( box[n, 0], box[n, 1], 0 );
+			t.gameObject.AddComponent<BoxCollider2D>().size = new Vector2( box[n, 2], box[n, 3] );
+		}
+		parent.AddComponent<Boobs>();
 		parent.AddComponent<EventParentPig>();
 		for( int n = 0; n < 10; n++ )
 		{
-			GameObject lp = Obj( view, "LittlePig_" + n );
-			lp.AddComponent<AudioSource>();
-			Circle( Obj( lp.transform, "collider" ), 15 );
+			GameObject lp = PigObj( view, "LittlePig_" + n, 0, 0 );
+			lp.transform.FindChild( "collider" ).gameObject.layer = LayerMask.NameToLayer( "LITTLE_PIG" );
 			lp.AddComponent<EventLittlePig>().no = n;
 		}
 		for( int n = 1; n <= 4; n++ )
 		{
-			GameObject rb = Obj( view, "Rabbit_" + n );
-			Circle( Obj( rb.transform, "collider" ), 15 );
-			Sprite( rb.transform, "body/rabbit" );
+			Rabbit rb = Friend<Rabbit>( view, "Rabbit_" + n, "rabbit_shadow", new[]{ "run_1_", "run_2_" }, "body/rabbit", "legs/rabbit" );
 			Chain( rb.transform, "body/rabbit/body/shoulder/face" );
-			Sprite( rb.transform, "legs/rabbit" );
-			Sprite( rb.transform, "rabbit_shadow" );
-			rb.AddComponent<Feelings>();
-			rb.AddComponent<Rabbit>();
 		}
 
+		// The friends of kinds without a class of their own are Chick objects, the penguins Penguin: as many as the tree admits.
+		foreach( (string kind, int count) f in new[]{ ( "Chick_", 6 ), ( "Duck_", 6 ), ( "Butterfly_", 5 ), ( "Bambi_", 3 ) } )
+		{
+			for( int n = 0; n < f.count; n++ ){ Friend<Chick>( view, f.kind + n, "shadow", new[]{ "run_" }, "body" ); }
+		}
+		for( int n = 0; n < 7; n++ ){ Friend<Penguin>( view, "Penguin_" + n, "shadow", new[]{ "run_" }, "body" ); }
+
 		GameObject balloon = Obj( view, "Balloon" );
+		balloon.transform.localPosition = new Vector3( 0, 0, -1000 );	// flies in front of the field
 		Sprite( balloon.transform, "balloon" );
 		Sprite( Obj( balloon.transform, "balloon_shadow" ).transform, "" );
 		Sprite( Obj( balloon.transform, "balloon_shadow" ).transform, "" );
@@ -175,26 +227,41 @@ public static class Program
 		balloon.AddComponent<Balloon>();
 
 		GameObject meal = Obj( view, "MealTable", 0, -200 );
-		for( int n = 0; n < 7; n++ ){ Box<FoodButton>( Obj( meal.transform, "food", -180 + 60 * n, 0 ), 50, 50 ); }
+		for( int n = 0; n < 7; n++ ){ Sprite( Box<FoodButton>( Obj( meal.transform, "food", -180 + 60 * n, 0 ), 50, 50 ).transform, "icon" ); }
 		GameObject line = Obj( meal.transform, "Line" );
 		float[,] lines = { { 0, 80 }, { 0, -80 }, { -250, 0 }, { 250, 0 } };	// T, B, L, R
 		for( int n = 0; n < 4; n++ ){ Sprite( Obj( line.transform, "status_label", lines[n, 0], lines[n, 1] ).transform, "" ); }
-		Box<TableMini>( Obj( meal.transform, "Pedestal", 0, 40 ), 60, 20 );
+		Look( Box<TableMini>( Obj( meal.transform, "Pedestal", 0, 40 ), 60, 20 ).transform );
+		Look( meal.transform );
 		Sprite( meal.transform, "food_text" );
 		meal.AddComponent<FoodManager>();
-		meal.AddComponent<MealTable>();
+		Box<MealTable>( meal, 500, 160 );
 
 		GameObject setting = Obj( view, "Setting", 0, -200 );
 		string[] buttons = { "Volume", "Review", "Recommend", "Alpaca", "LangEn", "LangJa", "LangKo", "LangCn" };
-		for( int n = 0; n < buttons.Length; n++ ){ Box<SettingButton>( Obj( setting.transform, buttons[n], -210 + 60 * n, 0 ), 50, 40 ); }
-		Box<DlButton>( Obj( setting.transform, "DL", 0, 60 ), 50, 30 );
+		for( int n = 0; n < buttons.Length; n++ ){ Look( Box<SettingButton>( Obj( setting.transform, buttons[n], -210 + 60 * n, 0 ), 50, 40 ).transform ); }
+		Look( Box<DlButton>( Obj( setting.transform, "DL", 0, 60 ), 50, 30 ).transform );
 		for( int n = 0; n < 4; n++ ){ Sprite( Obj( setting.transform, "setting_text" ).transform, "" ); }
 		setting.AddComponent<AudioSource>();
 		setting.AddComponent<AudioSource>();
 		setting.AddComponent<SettingManager>();
 
-		Obj( view, "Status" ).AddComponent<StatusManager>();
-		Obj( view, "Collection" ).AddComponent<CollectionManager>();
+		GameObject status = Obj( view, "Status", 0, 300 );
+		StatusButton sb = Box<StatusButton>( Obj( status.transform, "Character_0", 0, 100 ), 80, 60 );
+		sb._type = Table.eBUTTON.CHARACTER;
+		for( int n = 0; n < 2; n++ ){ sb = Box<StatusButton>( Obj( status.transform, "Level_" + n, -50 + 100 * n, 0 ), 80, 60 ); sb._type = Table.eBUTTON.LEVEL; sb.no = n; }
+		for( int n = 0; n < 3; n++ ){ sb = Box<StatusButton>( Obj( status.transform, "Node_" + n, -100 + 100 * n, -100 ), 80, 60 ); sb._type = Table.eBUTTON.NODE; sb.no = n; }
+		foreach( Transform b in status.transform ){ Look( b ); }
+		status.AddComponent<StatusManager>();
+		// The collection tab: its pedestals, tables on the ITEM layer.
+		GameObject collection = Obj( view, "Collection", 0, 200 );
+		for( int n = 0; n < 4; n++ )
+		{
+			GameObject pedestal = Obj( collection.transform, "Pedestal_" + n, -150 + 100 * n, 0 );
+			pedestal.layer = LayerMask.NameToLayer( "ITEM" );
+			Look( Box<Table>( pedestal, 60, 20 ).transform );
+		}
+		collection.AddComponent<CollectionManager>();
 		GameObject bgm = Obj( view, "BGM" );
 		bgm.AddComponent<AudioSource>();
 		bgm.AddComponent<BgmManager>();
@@ -211,7 +278,15 @@ public static class Program
 		Resources.Register( "prefab/Skip", skip );
 		GameObject effect = new GameObject( "Effect" );
 		effect.SetActive( false );
+		Sprite( effect.transform, "" );
 		effect.AddComponent<Effect>();
 		Resources.Register( "prefab/Effect", effect );
+		GameObject food = new GameObject( "Food" );
+		food.SetActive( false );
+		food.layer = LayerMask.NameToLayer( "FOOD" );
+		Sprite( food.transform, "" );
+		Circle( food, 15 );
+		food.AddComponent<Food>();
+		Resources.Register( "prefab/Food", food );
 	}
 }

@@ -115,7 +115,6 @@ public class Balloon : Module
 				// and the object active, so Restart can resume.
 				if( !_sprite_balloon.AnimationCheckPlay() )
 				{
-					Init();
 					running = false;
 				}
 			}

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// The background music.
 /// </summary>
@@ -5,6 +7,9 @@ public class BgmManager : Module
 {
 	public void PlayBGM1()
 	{
-		// TODO J4
+		AudioSource audio = GetComponent<AudioSource>();
+		audio.clip = "bgm1";
+		audio.loop = true;
+		if( d.volume == Data.ON ){ audio.Play(); }
 	}
 }

@@ -59,7 +59,26 @@ public class Data : DataStatus
 	public eSEASON season = eSEASON.NONE;
 	public int[] stomach = new int[7];
 	public int[] born = new int[7];
-	public GameData.eOPENING opening = GameData.eOPENING.NORMAL;
+	public GameData.eOPENING opening = GameData.eOPENING.TITLE;	// a fresh save opens with the title
+	public int[] food = new int[8];	// ON for an enabled food, by eFOOD_TYPE
+	public int happy = 0;	// the happiness total
+
+	// The tree, then the saved values.
+	private void Awake()
+	{
+		InitCharaterData();
+		volume = GetInt( "KEY_VOLUME", volume );
+		review = GetInt( "KEY_REVIEW", review );
+		recommend = GetInt( "KEY_RECOMMEND", recommend );
+		lang = (eLANG)GetInt( "KEY_LANG", (int)lang );
+		season = (eSEASON)GetInt( "KEY_SEASON", (int)season );
+		milk = GetInt( "KEY_MILK", milk );
+		sleepiness = GetInt( "KEY_SLEEPINESS", sleepiness );
+		opening = (GameData.eOPENING)GetInt( "KEY_OPENING", (int)opening );
+		happy = GetInt( "KEY_HAPPY", happy );
+		for( int i = 0; i < stomach.Length; i++ ){ stomach[i] = GetInt( "KEY_STOMACH_"+i, stomach[i] ); born[i] = GetInt( "KEY_BORN_"+i, born[i] ); }
+		for( int i = 0; i < food.Length; i++ ){ food[i] = GetInt( "KEY_FOOD_"+i, food[i] ); }
+	}
 
 	public void SetVolume( int onoff )
 	{
@@ -83,7 +102,18 @@ public class Data : DataStatus
 
 	public void Save()
 	{
-		// TODO J4
+		UnityEngine.PlayerPrefs.SetInt( "KEY_VOLUME", volume );
+		UnityEngine.PlayerPrefs.SetInt( "KEY_REVIEW", review );
+		UnityEngine.PlayerPrefs.SetInt( "KEY_RECOMMEND", recommend );
+		UnityEngine.PlayerPrefs.SetInt( "KEY_LANG", (int)lang );
+		UnityEngine.PlayerPrefs.SetInt( "KEY_SEASON", (int)season );
+		UnityEngine.PlayerPrefs.SetInt( "KEY_MILK", milk );
+		UnityEngine.PlayerPrefs.SetInt( "KEY_SLEEPINESS", sleepiness );
+		UnityEngine.PlayerPrefs.SetInt( "KEY_OPENING", (int)opening );
+		UnityEngine.PlayerPrefs.SetInt( "KEY_HAPPY", happy );
+		for( int i = 0; i < stomach.Length; i++ ){ UnityEngine.PlayerPrefs.SetInt( "KEY_STOMACH_"+i, stomach[i] ); UnityEngine.PlayerPrefs.SetInt( "KEY_BORN_"+i, born[i] ); }
+		for( int i = 0; i < food.Length; i++ ){ UnityEngine.PlayerPrefs.SetInt( "KEY_FOOD_"+i, food[i] ); }
+		UnityEngine.PlayerPrefs.Save();
 	}
 
 	public bool IsMaster( int id, int lv )
@@ -93,46 +123,50 @@ public class Data : DataStatus
 
 	public bool IsMaster( int id, int lv, int node )
 	{
-		return false;	// TODO J4
+		return character[id].node[lv].data[node].state == eSTATE.MASTER;
 	}
 
+	// The parent's sleepiness: 0 none; it grows from 1 (over 3 she sleeps deeply).
 	public void StartSleepy()
 	{
-		// TODO J4
+		sleepiness = 1;
 	}
 
 	public void Sleepy()
 	{
-		// TODO J4
+		sleepiness++;
 	}
 
 	public void NotSleepy()
 	{
-		// TODO J4
+		sleepiness = 0;
 	}
 
+	// One more of that kind born.
 	public void UpdateBorn( eSON son )
 	{
-		// TODO J4
+		born[(int)son]++;
 	}
 
 	public void DecreaseStomach( eSON son )
 	{
-		// TODO J4
+		if( stomach[(int)son] > 0 ){ stomach[(int)son]--; }
 	}
 
 	public void EnableFood( eFOOD_TYPE food )
 	{
-		// TODO J4
+		this.food[(int)food] = ON;
 	}
 
 	public void SetSeason( eSEASON s )
 	{
-		// TODO J4
+		season = s;
 	}
 
+	// The collection opens once the four season nodes (the parent's level 15) are mastered.
 	public bool IsValidCollection()
 	{
-		return false;	// TODO J4
+		for( int i = 0; i < character[ID_PIG].node[15].data.Length; i++ ){ if( !IsMaster( ID_PIG, 15, i ) ){ return false; } }
+		return true;
 	}
 }

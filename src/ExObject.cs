@@ -57,7 +57,10 @@ public class ExObject : Module
 		PLAYFUL_TURN	= 3,
 		GET_OFF			= 4,
 		GET_ON			= TAG_GETON | (1 << 0),
-		CREEPING		= TAG_GETON | (1 << 1)
+		CREEPING		= TAG_GETON | (1 << 1),
+		SITTING			= TAG_SITTING | (1 << 0),
+		LOOKIN			= TAG_LOOKIN | (1 << 0),
+		GRAB			= TAG_GRAB | (1 << 0)
 	}
 
 	public int no = 0;

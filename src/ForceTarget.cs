@@ -35,8 +35,9 @@ public class ForceTarget
 		return Vector2.Distance( pos, from );
 	}
 
+	// The heading from from toward the target.
 	public Utils.sMigration GetMigration( Vector2 from )
 	{
-		return default;	// TODO J5
+		return Utils.GetMigration( Utils.GetAngle( from, pos ) );
 	}
 }

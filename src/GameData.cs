@@ -5,6 +5,7 @@ public class GameData
 {
 	public enum eOPENING
 	{
-		NORMAL	= 0
+		NORMAL	= 0,
+		TITLE		// the opening still to be shown
 	}
 }

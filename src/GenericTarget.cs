@@ -31,18 +31,22 @@ public class GenericTarget : ExObject
 		return false;
 	}
 
+	// Each kind plays its own.
 	public virtual void SetSleepAnimation()
 	{
-		// TODO J5
 	}
 
+	// Into the field: at once, or through the hole, which calls FixAdmission.
 	public virtual void Admission( Hole hole, bool quickly )
 	{
-		// TODO J5
+		gameObject.SetActive( true );
+		_hole = hole;
+		if( quickly ) FixAdmission();
+		else hole.Admission( this );
 	}
 
 	public virtual void FixAdmission()
 	{
-		// TODO J5
+		running = true;
 	}
 }

@@ -8,7 +8,7 @@ namespace data
 		// Whether node of level lv of character id is mastered; the same table as Data.IsMaster.
 		public static bool IsMaster( int id, int lv, int node )
 		{
-			return false;	// TODO J4
+			return UnityEngine.GameObject.Find( "Manager" ).GetComponent<Data>().IsMaster( id, lv, node );
 		}
 	}
 }

@@ -144,7 +144,7 @@ public class Rabbit : Penguin
                         // other-kind friend, but only if the food is not in its normal state or
                         // the rabbit wants no food.
                         if(_collider_list.Count > 1 || _other_type_collider_friends_count > 1){
-                            if(_food._food_state != Food.eFOOD_STATE.NORMAL || _expect_food == Data.eFOOD_TYPE.NONE){
+                            if(_food == null || _food._food_state != Food.eFOOD_STATE.NORMAL || _expect_food == Data.eFOOD_TYPE.NONE){
                                 StartStay();
                                 stay = true;
                             }

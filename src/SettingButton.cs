@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// A button of the settings panel: pressed (on) or raised (off).
 /// </summary>
@@ -18,34 +20,60 @@ public class SettingButton : Table
 
 	public eSETTING_TYPE _setting_type = eSETTING_TYPE.VOLUME;
 
-	public void SetTextID( int on_id, int off_id )
+	private int _on_id = 0;
+	private int _off_id = 0;
+	private SettingManager _onoff = null;
+	private SettingManager _push = null;
+
+	private void Start()
 	{
-		// TODO J8
+		_type = eBUTTON.SETTING;
+		_start();
 	}
 
+	public void SetTextID( int on_id, int off_id )
+	{
+		_on_id = on_id;
+		_off_id = off_id;
+	}
+
+	// The label is the surface's frame of its text id.
 	public void SetText()
 	{
-		// TODO J8
+		int id = ( _table_state == eTABLE_STATE.CONCAVE ) ? _on_id : _off_id;
+		Utils.AnimationPlay( _sprite[0], Utils.AnimationNo( _sprite[0], "text" ), 1, 0, 1.0f, Script_SpriteStudio_Root.PlayStyle.NO_CHANGE, null, id, "_start", id );
 	}
 
 	// The receivers of CallbackButtonOn/Off and of the push callbacks (or null).
 	public void SetButtonOnCallback( SettingManager onoff, SettingManager push )
 	{
-		// TODO J8
+		_onoff = onoff;
+		_push = push;
 	}
 
 	public void On()
 	{
-		// TODO J8
+		Concave( _tm._pm.GetBgColor(), Color.white, COLOR_SETTING_SHADOW, COLOR_SETTING_SHADOW, 0, 10 );
+		SetButtonAnimation( eSIDE_COLOR.DARK_WHITE );
 	}
 
 	public void Off()
 	{
-		// TODO J8
+		Convex( _tm._pm.GetBgColor(), Color.white, COLOR_SETTING_SHADOW, COLOR_SETTING_SHADOW, 10, 5, 5 );
+		SetButtonAnimation( eSIDE_COLOR.DARK_WHITE );
 	}
 
+	// Stops where it is, so its end calls back nothing.
 	public void Pause()
 	{
-		// TODO J8
+		_frames = null;
+		_push.CallbackButtonPause();
+	}
+
+	protected override void OnEnd()
+	{
+		SetText();
+		if( _onoff != null && _table_state == eTABLE_STATE.CONCAVE ){ _onoff.CallbackButtonOn( this ); }
+		else if( _onoff != null && _table_state == eTABLE_STATE.CONVEX ){ _onoff.CallbackButtonOff( this ); }
 	}
 }

@@ -13,26 +13,28 @@ public class TabManager : Module
 
 	public virtual void Appear()
 	{
-		// TODO J8
+		gameObject.SetActive( true );
+		_gCOMLETE_INIT_COUNT = 0;
+		_gCOMPLETE_NOTIFY = 0;
 	}
 
 	public virtual void Exit()
 	{
-		// TODO J8
+		gameObject.SetActive( false );
 	}
 
+	// A panel without buttons lets taps go.
 	public virtual void TouchButton( ExObject ex, Vector2 position )
 	{
-		// TODO J8
 	}
 
 	protected void AudioButtonConcave()
 	{
-		// TODO J8
+		if( d.volume == Data.ON ){ _audio_b_concave.Play(); }
 	}
 
 	protected void AudioButtonConvex()
 	{
-		// TODO J8
+		if( d.volume == Data.ON ){ _audio_b_convex.Play(); }
 	}
 }

@@ -5,9 +5,27 @@ using UnityEngine;
 /// </summary>
 public class TableMini : Table
 {
-	// How far the surface has moved, seen from the given transform.
+	private float _last = 0.0f;		// the surface's height over the table, when last asked
+
+	// How far the surface has moved vertically since the last call, seen from the given transform. A food on it
+	// sinks no lower than the table.
 	public Vector2 GetDiff( Transform t )
 	{
-		return default(Vector2);	// TODO J6
+		float y = Mathf.Max( _h, 0.0f );
+		Vector2 diff = new Vector2( 0.0f, ( y - _last ) * transform.lossyScale.y / t.lossyScale.y );
+		_last = y;
+		return diff;
+	}
+
+	// Its depth is the meal table's to set.
+	protected override void SetZPosition( float z_offset )
+	{
+	}
+
+	// A food set on it rises from the table.
+	protected override void OnPreConvex()
+	{
+		base.OnPreConvex();
+		_last = Mathf.Max( _h, 0.0f );
 	}
 }

@@ -229,10 +229,11 @@ public static class Utils
 	#endregion
 
 	#region "parent pig"
-	// The angle the front of the parent's teats faces.
+	// The angle the front of the parent's teats faces: square to her heading, her belly on her right (mirrored when she faces left).
 	public static float GetParentBoobsFrontAngle( ParentPig parent )
 	{
-		return 0.0f;	// TODO J5
+		float angle = GetStandardAngle( parent._direction, parent._side );
+		return Normalize( ( parent._side == ExObject.eSIDE.LEFT ) ? angle + 90.0f : angle - 90.0f );
 	}
 
 	// The angle from the parent to pos (world), to step away from her.
