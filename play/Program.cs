@@ -75,7 +75,7 @@ public static class Program
 					if( fi != null ){ shown += " " + name + "=" + fi.GetValue( m ); }
 				}
 			}
-			if( shown != "" ){ Console.WriteLine( Time.frameCount + " screen " + FullName( go.transform ) + " @" + go.transform.position + shown ); }
+			if( shown != "" || go.GetComponent<MonoBehaviour>() != null ){ Console.WriteLine( Time.frameCount + " screen " + FullName( go.transform ) + " @" + go.transform.position + shown ); }
 		}
 	}
 

@@ -225,10 +225,10 @@ public class Chick : GenericTarget
 		_expect_food = ( d.stomach[(int)_gSON_TYPE] == 0 ) ? ExpectFood() : Data.eFOOD_TYPE.NONE;
 	}
 
-	// z-order index: 34 and up, eight a kind (the rabbits take 30-33).
+	// z-order index: 34 and up, seven a kind (the rabbits take 30-33).
 	protected virtual void InitGeneralTarget( int chick_no )
 	{
-		no = 34 + 8 * ( (int)_gSON_TYPE - (int)Data.eSON.CHICK ) + chick_no;
+		no = 34 + 7 * ( (int)_gSON_TYPE - (int)Data.eSON.BUTTERFLY ) + chick_no;
 	}
 
 	// Pushed a unit a step straight away from her.

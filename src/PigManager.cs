@@ -75,6 +75,7 @@ public class PigManager : Module
 		_collection = view.GetComponentInChildren<CollectionManager>();
 		_setting = view.GetComponentInChildren<SettingManager>();
 		_bgm = view.GetComponentInChildren<BgmManager>();
+		if( d.IsMaster( DataStatus.ID_PIG, DataStatus.PIG_SE, 0 ) ){ _bgm.PlayBGM1(); }
 		_balloon = view.GetComponentInChildren<Balloon>();
 		_balloon_time = Random.Range( 30.0f, 60.0f );
 		_hole = view.GetComponentInChildren<Hole>();

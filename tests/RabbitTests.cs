@@ -16,11 +16,6 @@ public class RabbitTests
 
 	static readonly string[] WALKS = { "0_0", "1_0", "2_0", "3_0" };
 
-	static IEnumerable<System.Exception> Mine()
-	{
-		return Engine.Errors.Where( e => e.StackTrace.Contains( "Chick." ) || e.StackTrace.Contains( "Rabbit." ) );
-	}
-
 	[Fact]
 	public void ComesInThroughTheHoleThenWalks()
 	{
@@ -28,12 +23,13 @@ public class RabbitTests
 		Rabbit rb = (Rabbit)pm._rabbit[0];
 		Assert.False( rb.gameObject.activeSelf );
 		pm.AdmissionHiberRabbit( 0 );
+		Assert.True( rb.gameObject.activeSelf && !rb.running );
 		Vector3 from = rb.transform.localPosition;
 		bool walked = false;
 		for( int f = 0; f < 600; f++ ){ Game.Frames( 1 ); walked |= rb._state == ExObject.eSTATE.WALK; }
 		Assert.True( rb.running && walked );
 		Assert.NotEqual( (Vector2)from, (Vector2)rb.transform.localPosition );
-		Assert.Empty( Mine() );
+		Assert.Empty( Engine.Errors );
 	}
 
 	[Fact]
@@ -92,7 +88,7 @@ public class RabbitTests
 		Assert.True( ate );
 		Assert.Equal( 40 * born, pm.d.stomach[(int)Data.eSON.RABBIT] );
 		Assert.Equal( Data.eFOOD_TYPE.NONE, rb._expect_food );
-		Assert.Empty( Mine() );
+		Assert.Empty( Engine.Errors );
 	}
 
 	// Walking, it stops when more than one piglet or other friend touches it, unless it goes to the food it wants.
@@ -112,7 +108,7 @@ public class RabbitTests
 		rb._other_type_collider_friends_count = friends;
 		Game.Frames( 1 );
 		Assert.Equal( state, rb._state );
-		Assert.Empty( Mine() );
+		Assert.Empty( Engine.Errors );
 	}
 
 	// Touching the parent: stepped around her at 60 a second when she sleeps or nurses, else pushed 1 away.
@@ -135,5 +131,6 @@ public class RabbitTests
 		Vector2 to = rb.transform.localPosition;
 		Assert.Equal( moved, Vector2.Distance( from, to ), 3 );
 		Assert.True( Vector2.Distance( parent.transform.localPosition, to ) > Vector2.Distance( parent.transform.localPosition, from ) );
+		Assert.Empty( Engine.Errors );
 	}
 }
