@@ -9,7 +9,6 @@ public class BgmManager : Module
 	{
 		AudioSource audio = GetComponent<AudioSource>();
 		audio.clip = "bgm1";
-		audio.loop = true;
 		if( d.volume == Data.ON ){ audio.Play(); }
 	}
 }

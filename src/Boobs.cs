@@ -37,7 +37,6 @@ public class Boobs : Module
 	}
 
 	public int[] _taken = { -1, -1, -1, -1, -1, -1, -1, -1, -1, -1 };	// the piglet at each teat, -1 free
-	public bool[] _sway = new bool[(int)ePOS.MAX];						// swaying under a feeding piglet
 
 	// Where the nose goes: five teats along her belly, the bottom row a little further out toward its front.
 	public Vector2 GetBoobsCorrectPosition( ePOS pos )
@@ -74,14 +73,14 @@ public class Boobs : Module
 		return near;
 	}
 
+	// The teats have no sway of their own here.
 	public void StopSwayBoobs( ePOS pos )
 	{
-		if( pos < ePOS.MAX ) _sway[(int)pos] = false;
 	}
 
 	public void ReleaseBoobs( ePOS pos )
 	{
-		if( pos < ePOS.MAX ){ _taken[(int)pos] = -1; _sway[(int)pos] = false; }
+		if( pos < ePOS.MAX ) _taken[(int)pos] = -1;
 	}
 
 	// A piglet feeds facing the teats' front; straight up or down it keeps the side it faced.

@@ -218,7 +218,6 @@ public class Chick : GenericTarget
 		_cb_shadow = _shadow.DataGetColorBlendOverwrite();
 		_feelings = GetComponent<Feelings>();
 		_feelings.Init( _body.gameObject );
-		ChangeTab( PigManager.eTAB.MODE_1 );
 		CreateFaceTable( eFACE_TABLE.STAY );
 		CreateFaceTable( eFACE_TABLE.WALK );
 		HideSetForce( true );
@@ -231,21 +230,13 @@ public class Chick : GenericTarget
 		no = 34 + 7 * ( (int)_gSON_TYPE - (int)Data.eSON.BUTTERFLY ) + chick_no;
 	}
 
-	// Pushed a unit a step straight away from her.
+	// Only a friend that avoids (_need_avoid_behavior: the rabbits, which override these) is pushed.
 	protected virtual void CollisionParentPig()
 	{
-		PushFrom( _parent_pig );
 	}
 
 	protected virtual void CollisionLittlePig()
 	{
-		foreach( Pig pig in _collider_list ){ if( !ChkNotCollision( pig, _collider_list ) ){ PushFrom( pig ); } }
-	}
-
-	private void PushFrom( Pig pig )
-	{
-		Vector2 vec = pig.transform.localPosition - transform.localPosition;
-		transform.localPosition = new Vector3( transform.localPosition.x - vec.normalized.x, transform.localPosition.y - vec.normalized.y, transform.localPosition.z );
 	}
 
 	// Units a step.

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// The save data: the friendship tree (DataStatus), the settings, the season and the friends' stomachs.
 /// </summary>
@@ -102,18 +104,18 @@ public class Data : DataStatus
 
 	public void Save()
 	{
-		UnityEngine.PlayerPrefs.SetInt( "KEY_VOLUME", volume );
-		UnityEngine.PlayerPrefs.SetInt( "KEY_REVIEW", review );
-		UnityEngine.PlayerPrefs.SetInt( "KEY_RECOMMEND", recommend );
-		UnityEngine.PlayerPrefs.SetInt( "KEY_LANG", (int)lang );
-		UnityEngine.PlayerPrefs.SetInt( "KEY_SEASON", (int)season );
-		UnityEngine.PlayerPrefs.SetInt( "KEY_MILK", milk );
-		UnityEngine.PlayerPrefs.SetInt( "KEY_SLEEPINESS", sleepiness );
-		UnityEngine.PlayerPrefs.SetInt( "KEY_OPENING", (int)opening );
-		UnityEngine.PlayerPrefs.SetInt( "KEY_HAPPY", happy );
-		for( int i = 0; i < stomach.Length; i++ ){ UnityEngine.PlayerPrefs.SetInt( "KEY_STOMACH_"+i, stomach[i] ); UnityEngine.PlayerPrefs.SetInt( "KEY_BORN_"+i, born[i] ); }
-		for( int i = 0; i < food.Length; i++ ){ UnityEngine.PlayerPrefs.SetInt( "KEY_FOOD_"+i, food[i] ); }
-		UnityEngine.PlayerPrefs.Save();
+		PlayerPrefs.SetInt( "KEY_VOLUME", volume );
+		PlayerPrefs.SetInt( "KEY_REVIEW", review );
+		PlayerPrefs.SetInt( "KEY_RECOMMEND", recommend );
+		PlayerPrefs.SetInt( "KEY_LANG", (int)lang );
+		PlayerPrefs.SetInt( "KEY_SEASON", (int)season );
+		PlayerPrefs.SetInt( "KEY_MILK", milk );
+		PlayerPrefs.SetInt( "KEY_SLEEPINESS", sleepiness );
+		PlayerPrefs.SetInt( "KEY_OPENING", (int)opening );
+		PlayerPrefs.SetInt( "KEY_HAPPY", happy );
+		for( int i = 0; i < stomach.Length; i++ ){ PlayerPrefs.SetInt( "KEY_STOMACH_"+i, stomach[i] ); PlayerPrefs.SetInt( "KEY_BORN_"+i, born[i] ); }
+		for( int i = 0; i < food.Length; i++ ){ PlayerPrefs.SetInt( "KEY_FOOD_"+i, food[i] ); }
+		PlayerPrefs.Save();
 	}
 
 	public bool IsMaster( int id, int lv )

@@ -25,14 +25,13 @@ public class FoodButton : ExObject
 	// prev and next are null at the ends of the list.
 	public void Init( FoodManager fm, FoodButton prev, FoodButton next )
 	{
-		d = fm.d;
 		_prev = prev;
 		_next = next;
 		_home = transform.localPosition;
 		_space = ( next != null ) ? next.transform.localPosition.x - _home.x : _home.x - prev.transform.localPosition.x;
 		_box_collider = GetComponent<BoxCollider2D>();
 		_icon = Utils.GetChildSpriteStudioRoot( gameObject, "icon" );
-		_food_state = ( d.food[(int)_type] == Data.ON ) ? eFOOD_STATE.NORMAL : eFOOD_STATE.LOCK;
+		_food_state = ( fm.d.food[(int)_type] == Data.ON ) ? eFOOD_STATE.NORMAL : eFOOD_STATE.LOCK;
 		Invisible();
 	}
 
@@ -74,7 +73,6 @@ public class FoodButton : ExObject
 	public void Invisible()
 	{
 		_delay = 0;
-		running = false;
 		_box_collider.enabled = false;
 		_icon.HideSetForce( 0, true, true );
 	}
@@ -101,7 +99,6 @@ public class FoodButton : ExObject
 	{
 		if( _delay > 0 && --_delay == 0 )
 		{
-			running = true;
 			_box_collider.enabled = true;
 			_icon.HideSetForce( 0, false, false );
 		}

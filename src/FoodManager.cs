@@ -49,7 +49,7 @@ public class FoodManager : TabManager
 		if( _drag != null ){ _drag_home = _drag.transform.localPosition; }
 	}
 
-	// The placed food follows the finger and is given where it is let go off the table; a sideways drag scrolls the row; else it is a tap.
+	// The placed food follows the finger and is given if let go off the table; a sideways drag scrolls; else a tap.
 	private void Update()
 	{
 		if( !_touching ){ return; }

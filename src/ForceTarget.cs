@@ -7,27 +7,21 @@ public class ForceTarget
 {
 	public Vector2 pos = Vector2.zero;
 	public Boobs.ePOS boobs = Boobs.ePOS.IGNORE;
-	public Utils.ePURPOSE purpose = Utils.ePURPOSE.NONE;
 
 	public void Set( Vector2 p, Boobs.ePOS b )
 	{
 		pos = p;
 		boobs = b;
-		purpose = Utils.ePURPOSE.NONE;
 	}
 
-	public void Set( Vector2 p, Utils.ePURPOSE pur )
+	public void Set( Vector2 p, Utils.ePURPOSE purpose )
 	{
-		pos = p;
-		boobs = Boobs.ePOS.IGNORE;
-		purpose = pur;
+		Set( p, Boobs.ePOS.IGNORE );
 	}
 
 	public void Ignore()
 	{
-		pos = Vector2.zero;
-		boobs = Boobs.ePOS.IGNORE;
-		purpose = Utils.ePURPOSE.NONE;
+		Set( Vector2.zero, Boobs.ePOS.IGNORE );
 	}
 
 	public float Distance( Vector2 from )

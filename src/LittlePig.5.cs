@@ -56,7 +56,6 @@ public partial class LittlePig : Pig
 			_feed_type = ( _feed_type == Boobs.eFEED_TYPE.A ) ? Boobs.eFEED_TYPE.B : Boobs.eFEED_TYPE.A;
 		}
 		_feed_state = eFEED_STATE.FEEDING;
-		_parent_pig._boobs._sway[(int)_feed_pos] = true;
 		ChgFeedAnimation();
 		SetPartsHideFeed();
 	}
@@ -124,7 +123,7 @@ public partial class LittlePig : Pig
 		{
 			if( --_sitting_count <= 0 ){ SetSittingEndAnimation(); _stay_state = eSTAY.NORMAL; }
 			else if( IsPossibleToScratch( _face_dir ) && Random.Range( 0, 3 ) == 0 ){ _on_walk_scratch = true; SetScratchAnimation( (eSIDE)Random.Range( 0, 2 ) ); }
-			else if( DATA.IsMaster( DATA_ID, DataStatus.LPIG_SITTING_UP, 0 ) && Random.Range( 0, 3 ) == 0 )
+			else if( _sitting_face.Contains( PigAnimation.eFACE_DIR.UP ) && Random.Range( 0, 3 ) == 0 )
 			{
 				PigAnimation.eFACE_DIR to = ( _face_dir == PigAnimation.eFACE_DIR.UP ) ? PigAnimation.eFACE_DIR.FRONT : PigAnimation.eFACE_DIR.UP;
 				SetSittingChgAnimation( _face_dir, to );

@@ -70,7 +70,7 @@ public class ParentPig : Pig
 		HiberToStandup();
 	}
 
-	// Her step: she walks toward _target; she tells whether she sleeps and the side she turns to (the piglets on that plate hold still); her z by height.
+	// Her step: the nursing, her sleep and turning side for the piglets, the walk toward _target, her z.
 	protected override void FixedUpdate()
 	{
 		base.FixedUpdate();

@@ -376,7 +376,7 @@ public class Pig : GenericTarget
 		Utils.TurnTo( _side, transform );
 	}
 
-	// On toward _target: from a stop a walk (or its state's run or dash) with a face the tree opens, at the state's speed; on as it is while it moves.
+	// On toward _target: from a stop a walk (or run, dash) with a face the tree opens; a move under way goes on.
 	public void StartMoving()
 	{
 		_stay_state = eSTAY.NONE;
@@ -430,8 +430,7 @@ public class Pig : GenericTarget
 		_direction = motion.dir;
 		_side = motion.side;
 		Utils.TurnTo( _side, transform );
-		Vector2 distance = boobs.GetBoobsCorrectPosition( lp._feed_pos ) - (Vector2)PartsPos( ePARTS.NOSE );
-		transform.localPosition = new Vector3( transform.localPosition.x + distance.x, transform.localPosition.y + distance.y, transform.localPosition.z );
+		transform.localPosition += (Vector3)( boobs.GetBoobsCorrectPosition( lp._feed_pos ) - (Vector2)PartsPos( ePARTS.NOSE ) );
 		_state = eSTATE.FEED;
 		lp._feed_state = LittlePig.eFEED_STATE.START_FEED;
 		lp._feed_go_boobs_state = LittlePig.eFEED_GO_BOOBS_STATE.NONE;
@@ -483,9 +482,10 @@ public class Pig : GenericTarget
 		return AreaLimit._screen_center;
 	}
 
+	// Only a piglet sits.
 	protected virtual bool IsPossibleToSitting( PigAnimation.eFACE_DIR now )
 	{
-		return _state == eSTATE.STAY;
+		return false;
 	}
 
 	// Feeling 1 (the heart) or 2 (a wish) over its head for time frames.
@@ -546,11 +546,10 @@ public class Pig : GenericTarget
 	#endregion
 
 	#region "path and probes"
-	// Whether the way dir, side is open (kept in _enable_migration).
+	// Only a piglet searches for an open way.
 	protected virtual bool ChkEnableMigration( eDIR dir, eSIDE side, float parent_ray_distance )
 	{
-		_enable_migration = new Utils.sMigration( dir, side );
-		return !ChkCollision( 0.1f, parent_ray_distance, _enable_migration, Color.green );
+		return false;
 	}
 
 	// Whether the way along migration is blocked: ray_dis (world) ahead is off the screen, or the parent is within parent_ray_dis.
@@ -563,7 +562,7 @@ public class Pig : GenericTarget
 		return end.x < lt.x || rb.x < end.x || lt.y < end.y || end.y < rb.y || ChkCollisionParent( transform.position, parent_ray_dis, angle, ray_color );
 	}
 
-	// Whether the ray from start_pos (world) dis long at angle meets the parent's body area (her core), tried every 0.05 (the colour is the ray's when drawn).
+	// Whether the ray from start_pos (world), dis long at angle, meets the parent's core (tried every 0.05).
 	protected bool ChkCollisionParent( Vector3 start_pos, float dis, float angle, Color ray_color )
 	{
 		ParentPig parent = _pm._parent_pig;
@@ -604,8 +603,7 @@ public class Pig : GenericTarget
 	protected void MoveTowardsForParts( ePARTS parts, float speed )
 	{
 		Vector2 from = PartsPos( parts );
-		Vector2 to = Vector2.MoveTowards( from, _force_target.pos, speed*_tracking_walk_speed );
-		transform.localPosition = new Vector3( transform.localPosition.x + to.x - from.x, transform.localPosition.y + to.y - from.y, transform.localPosition.z );
+		transform.localPosition += (Vector3)( Vector2.MoveTowards( from, _force_target.pos, speed*_tracking_walk_speed ) - from );
 	}
 
 	// The step (x, y) turned onto the nearest walking direction, its length kept.
@@ -690,23 +688,23 @@ public class Pig : GenericTarget
 	// Climbs on a sibling (tree: get on); the stay goes on to the get-off.
 	protected void StartGetOn( LittlePig other )
 	{
-		if( !IsMasterGeton() ) return;
-		InitPlayfulObj();
-		StartStay( _face_dir );
-		_geton_obj = other;
-		_stay_state = eSTAY.GET_ON;
-		PlayAnimationAll( "geton_" + _direction, 1, 1.0f );
+		if( IsMasterGeton() ) GetOn( other );
 	}
 
 	// Climbs on a feeding sibling to creep over it to the teat.
 	protected void StartGetOnOtherFeed( LittlePig other )
 	{
 		InitGetonObj();
+		GetOn( other );
+		((LittlePig)this)._feed_go_boobs_state = LittlePig.eFEED_GO_BOOBS_STATE.GETON;
+	}
+
+	private void GetOn( LittlePig other )
+	{
 		InitPlayfulObj();
 		StartStay( _face_dir );
 		_geton_obj = other;
 		_stay_state = eSTAY.GET_ON;
-		((LittlePig)this)._feed_go_boobs_state = LittlePig.eFEED_GO_BOOBS_STATE.GETON;
 		PlayAnimationAll( "geton_" + _direction, 1, 1.0f );
 	}
 
@@ -754,7 +752,6 @@ public class Pig : GenericTarget
 	// Rolls over to side along angle (the pig's step rolls it on); a feeding piglet leaves its teat.
 	protected void StartRolling( eSIDE side, float angle )
 	{
-		LittlePig lp = (LittlePig)this;
 		InitGetonObj();
 		InitPlayfulObj();
 		_prev_state = _state;
@@ -762,7 +759,7 @@ public class Pig : GenericTarget
 		_stay_state = eSTAY.NONE;
 		_angle = angle;
 		_turn_animation = false;
-		lp._feed_state = LittlePig.eFEED_STATE.NONE;
+		((LittlePig)this)._feed_state = LittlePig.eFEED_STATE.NONE;
 		_force_target.Ignore();
 		SetPartsVisibleAll();
 		((EventLittlePig)this)._rolling_state = LittlePig.eROLLING_STATE.ROLLING;
@@ -827,29 +824,25 @@ public class Pig : GenericTarget
 		PlayAnimationAll( "feed_" + ((LittlePig)this)._feed_type + "_" + _direction, 1, 1.0f );
 	}
 
+	// A piglet plays these on each of its sprites.
 	protected virtual void SetSittingStartAnimation()
 	{
-		SetSittingStart( _sprite, _direction, _face_dir, 0.9f );
 	}
 
 	protected virtual void SetSittingAnimation()
 	{
-		SetSitting( _sprite, _direction, _face_dir, 1, 1 );
 	}
 
 	protected virtual void SetSittingChgAnimation( PigAnimation.eFACE_DIR from, PigAnimation.eFACE_DIR to )
 	{
-		SetSittingChg( _sprite, _direction, from, to, 0.9f );
 	}
 
 	protected virtual void SetSittingEndAnimation()
 	{
-		SetSittingEnd( _sprite, _direction, _face_dir, 0.9f );
 	}
 
 	protected virtual void SetScratchAnimation( eSIDE legs )
 	{
-		SetScratch( _sprite, _direction, legs, 0.9f );
 	}
 
 	protected void SetSittingStart( Script_SpriteStudio_Root sprite, eDIR dir, PigAnimation.eFACE_DIR face, float fps )
@@ -924,7 +917,7 @@ public class Pig : GenericTarget
 		_upper_sprite.HideSetForce( 0, true, true );
 	}
 
-	// The shadows take the tab's tint as the balloon's do: none on MAIN and MODE_3; on the panels the lower by the panel's shadow colour, the upper red; other tabs keep theirs.
+	// The shadows' tint by tab, as the balloon's: plain on MAIN and MODE_3, the panel's shadow colour on MODE_2/4/5.
 	protected void SetShadowColor( PigManager.eTAB tab )
 	{
 		Color upper = Color.white;
@@ -979,17 +972,13 @@ public class Pig : GenericTarget
 	#endregion
 
 	#region "hole"
-	// Out of the field through the hole, which calls FixExit.
+	// Only a piglet leaves through the hole.
 	public virtual void Exit( Hole hole )
 	{
-		_hole = hole;
-		running = false;
-		hole.Exit( this );
 	}
 
 	public virtual void FixExit()
 	{
-		gameObject.SetActive( false );
 	}
 	#endregion
 

@@ -19,7 +19,7 @@ public static class PigCollider
 	// From the old direction's shape to the new one's as the turn goes on.
 	public static void SetLittlePigTurn( ExObject.eDIR prev_dir, ExObject.eSIDE prev_side, ExObject.eDIR dir, ExObject.eSIDE side, Transform collider, int frame, int length )
 	{
-		float t = Mathf.Clamp( (float)frame / length, 0.0f, 1.0f );
+		float t = (float)frame / length;
 		Set( collider, _gWALK[(int)prev_dir]*( 1.0f-t ) + _gWALK[(int)dir]*t );
 	}
 

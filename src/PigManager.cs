@@ -40,7 +40,6 @@ public class PigManager : Module
 	public Balloon _balloon = null;
 	public Hole _hole = null;
 	public AddPointText _add_point_text = null;
-	public SettingManager _setting = null;
 
 	private TabManager[] _tab_manager = new TabManager[(int)eTAB.MODE_5+1];
 	private GameObject[] _icon = new GameObject[(int)eTAB.MODE_5+1];
@@ -73,7 +72,6 @@ public class PigManager : Module
 		_food = view.GetComponentInChildren<MealTable>();
 		_status = view.GetComponentInChildren<StatusManager>();
 		_collection = view.GetComponentInChildren<CollectionManager>();
-		_setting = view.GetComponentInChildren<SettingManager>();
 		_bgm = view.GetComponentInChildren<BgmManager>();
 		if( d.IsMaster( DataStatus.ID_PIG, DataStatus.PIG_SE, 0 ) ){ _bgm.PlayBGM1(); }
 		_balloon = view.GetComponentInChildren<Balloon>();
@@ -84,7 +82,7 @@ public class PigManager : Module
 		_tab_manager[(int)eTAB.MODE_2] = _status;
 		_tab_manager[(int)eTAB.MODE_3] = _food.GetComponent<FoodManager>();
 		_tab_manager[(int)eTAB.MODE_4] = _collection;
-		_tab_manager[(int)eTAB.MODE_5] = _setting;
+		_tab_manager[(int)eTAB.MODE_5] = view.GetComponentInChildren<SettingManager>();
 		Transform ui = view.FindChild( "UI" );
 		for( eTAB t = eTAB.MAIN; t <= eTAB.MODE_5; t++ ){ _icon[(int)t] = ui.FindChild( "Icon_" + t ).gameObject; }
 		// The save's piglets come in through the hole.
@@ -148,7 +146,7 @@ public class PigManager : Module
 		if( _tab_manager[(int)tab] != null ){ _tab_manager[(int)tab].Appear(); }
 		_parent_pig.ChangeTab( tab );
 		foreach( LittlePig lp in _parent_pig._little_pig ){ lp.ChangeTab( tab ); }
-		foreach( ArrayList friends in new ArrayList[]{ _chick, _duck, _rabbit, _penguin, _bambi } )
+		foreach( ArrayList friends in new ArrayList[]{ _chick, _duck, _rabbit, _penguin, _bambi, _butterfly } )
 		{
 			foreach( Chick c in friends ){ c.ChangeTab( tab ); }
 		}
@@ -180,53 +178,58 @@ public class PigManager : Module
 
 	public void FirstAppearIcon( eTAB tab )
 	{
-		if( !_icon[(int)tab].activeSelf ){ _icon[(int)tab].SetActive( true ); }
+		_icon[(int)tab].SetActive( true );
 	}
 
 	// The friend comes in through the hole; slot 0 of _chick and _duck is the parent bird, its chicks follow.
+	private void Admission( ArrayList list, int no )
+	{
+		( list[no] as GenericTarget ).Admission( _hole, false );
+	}
+
 	public void AdmissionLittlePig( int no )
 	{
-		( _parent_pig._little_pig[no] as LittlePig ).Admission( _hole, false );
+		Admission( _parent_pig._little_pig, no );
 	}
 
 	public void AdmissionButterfly( int no )
 	{
-		( _butterfly[no] as Chick ).Admission( _hole, false );
+		Admission( _butterfly, no );
 	}
 
 	public void AdmissionHiberChicken()
 	{
-		( _chick[0] as Chick ).Admission( _hole, false );
+		Admission( _chick, 0 );
 	}
 
 	public void AdmissionHiberChick( int no )
 	{
-		( _chick[no+1] as Chick ).Admission( _hole, false );
+		Admission( _chick, no+1 );
 	}
 
 	public void AdmissionHiberDuck()
 	{
-		( _duck[0] as Chick ).Admission( _hole, false );
+		Admission( _duck, 0 );
 	}
 
 	public void AdmissionHiberDuckChick( int no )
 	{
-		( _duck[no+1] as Chick ).Admission( _hole, false );
+		Admission( _duck, no+1 );
 	}
 
 	public void AdmissionHiberRabbit( int no )
 	{
-		( _rabbit[no] as Chick ).Admission( _hole, false );
+		Admission( _rabbit, no );
 	}
 
 	public void AdmissionHiberPenguin( int no )
 	{
-		( _penguin[no] as Chick ).Admission( _hole, false );
+		Admission( _penguin, no );
 	}
 
 	public void AdmissionHiberBambi( int no )
 	{
-		( _bambi[no] as Chick ).Admission( _hole, false );
+		Admission( _bambi, no );
 	}
 
 	// The tabs' background colours, by eTAB.
@@ -241,7 +244,7 @@ public class PigManager : Module
 	// Some friend is in the field and running.
 	public bool IsRunningFriend()
 	{
-		foreach( ArrayList friends in new ArrayList[]{ _chick, _duck, _rabbit, _penguin, _bambi } )
+		foreach( ArrayList friends in new ArrayList[]{ _chick, _duck, _rabbit, _penguin, _bambi, _butterfly } )
 		{
 			foreach( Chick c in friends ){ if( c.gameObject.activeSelf && c.running ){ return true; } }
 		}

@@ -17,13 +17,8 @@ public class StatusManager : TabManager
 
 	public override void Appear()
 	{
-		gameObject.SetActive( true );
+		base.Appear();
 		ShowNodes();
-	}
-
-	public override void Exit()
-	{
-		gameObject.SetActive( false );
 	}
 
 	// A character button's no is its id, a level's its level, a node's its index.

@@ -39,7 +39,7 @@ public class Table : ExObject
 	public eTABLE_STATE _table_state = eTABLE_STATE.NONE;
 	public int COLLIDER_Y_OFFSET = 0;
 	public Script_SpriteStudio_Root[] _sprite = null;
-	public Vector2[] LOOKIN_POS = new Vector2[6];	// where a piglet looks in from, per direction
+	public Vector2[] LOOKIN_POS = new Vector2[6];
 
 	public override bool IsButton()
 	{
@@ -128,14 +128,8 @@ public class Table : ExObject
 		_sprite = new Script_SpriteStudio_Root[]{ Utils.GetChildSpriteStudioRoot( gameObject, "surface" ), Utils.GetChildSpriteStudioRoot( gameObject, "side" ), Utils.GetChildSpriteStudioRoot( gameObject, "shadow" ) };
 		_rest_y = _sprite[0].transform.localPosition.y;
 		_zoder = Utils.ViewObj().GetComponentInChildren<ZOrderManager>();
-		// The collider, and the spots on its edge a piglet looks in from, coming on in each direction.
 		BoxCollider2D box = GetComponent<BoxCollider2D>();
 		box.offset = new Vector2( box.offset.x, COLLIDER_Y_OFFSET );
-		for( int i = 0; i < LOOKIN_POS.Length; i++ )
-		{
-			float rad = ( Utils.GetStandardAngle( (eDIR)i, eSIDE.RIGHT ) + 180.0f ) * Mathf.Deg2Rad;
-			LOOKIN_POS[i] = (Vector2)transform.localPosition + box.offset + new Vector2( Mathf.Cos( rad ) * box.size.x, Mathf.Sin( rad ) * box.size.y ) * 0.5f;
-		}
 	}
 
 	// Flat, still, hidden and behind the field.

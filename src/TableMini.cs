@@ -25,7 +25,6 @@ public class TableMini : Table
 	// A food set on it rises from the table.
 	protected override void OnPreConvex()
 	{
-		base.OnPreConvex();
 		_last = Mathf.Max( _h, 0.0f );
 	}
 }

@@ -128,7 +128,6 @@ public static class Utils
 		// Fold onto the right side, -90..90.
 		float r = left ? 180.0f - angle : ( angle > 180.0f ? angle - 360.0f : angle );
 		int index = (int)System.Math.Floor( r/SECTOR + 0.5f ) + 3;
-		index = Mathf.Clamp( index, 0, _gRIGHT_DIRS.Length-1 );
 		return new sMigration( _gRIGHT_DIRS[index], left ? ExObject.eSIDE.LEFT : ExObject.eSIDE.RIGHT );
 	}
 
@@ -210,20 +209,12 @@ public static class Utils
 	// The face's column 0..2 (L, centre, R).
 	public static int GetFaceDir( PigAnimation.eFACE_DIR face )
 	{
-		if( face < PigAnimation.eFACE_DIR.UP_L || face >= PigAnimation.eFACE_DIR.MAX )
-		{
-			return 1;
-		}
 		return ( (int)face - 1 ) % 3;
 	}
 
 	// The centre face of the face's row: UP, FRONT or DOWN.
 	public static PigAnimation.eFACE_DIR GetFaceCenter( PigAnimation.eFACE_DIR face )
 	{
-		if( face < PigAnimation.eFACE_DIR.UP_L || face >= PigAnimation.eFACE_DIR.MAX )
-		{
-			return PigAnimation.eFACE_DIR.FRONT;
-		}
 		return (PigAnimation.eFACE_DIR)( ( (int)face - 1 ) / 3 * 3 + 2 );
 	}
 	#endregion
@@ -252,28 +243,18 @@ public static class Utils
 	// A world point in the view's local space.
 	public static Vector2 InverseToLocalPosition( Vector3 world )
 	{
-		GameObject view = ViewObj();
-		if( view == null )
-		{
-			return world;
-		}
-		return view.transform.InverseTransformPoint( world );
+		return ViewObj().transform.InverseTransformPoint( world );
 	}
 
 	// A point of the view's local space in world space.
 	public static Vector3 InverseToWorldPosition( Vector3 local )
 	{
-		GameObject view = ViewObj();
-		if( view == null )
-		{
-			return local;
-		}
-		return view.transform.TransformPoint( local );
+		return ViewObj().transform.TransformPoint( local );
 	}
 
 	public static bool ColliderContains( Collider2D collider, Vector2 point )
 	{
-		return collider != null && collider.OverlapPoint( point );
+		return collider.OverlapPoint( point );
 	}
 
 	// The object of the first active collider at a world point, on a layer in layer_mask.

@@ -7,7 +7,7 @@ using UnityEngine;
 namespace Library_SpriteStudio
 {
 	// How a colour is blended over the parts of a root. NON = no blend.
-	public enum KindColorOperation { NON, MIX, ADD, SUB, MUL }
+	public enum KindColorOperation { NON, MIX, MUL }
 
 	// Written as a class so both `Control.ColorBlendOverwrite` and
 	// `Library_SpriteStudio.Control.ColorBlendOverwrite` resolve.
@@ -33,10 +33,9 @@ namespace Library_SpriteStudio
 	{
 		public static class Parts
 		{
-			// The root on obj itself, or else the first one under it; null if there is none.
+			// The root on obj itself, or else the first one under it.
 			public static Script_SpriteStudio_Root RootGetChild(GameObject obj)
 			{
-				if (obj == null) return null;
 				return obj.GetComponentInChildren<Script_SpriteStudio_Root>();
 			}
 		}

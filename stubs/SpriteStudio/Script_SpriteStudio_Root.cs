@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class Script_SpriteStudio_Root : MonoBehaviour
 {
-	// NO_CHANGE keeps the current style; only NORMAL (no ping-pong) is played.
+	// Every play is NORMAL (no ping-pong); the style passed is ignored.
 	public enum PlayStyle { NO_CHANGE = -1, NORMAL = 0 }
 
 	public const int DefaultAnimationLength = 30;
@@ -32,7 +32,6 @@ public class Script_SpriteStudio_Root : MonoBehaviour
 	public int FrameNow { get; private set; }
 	public float Rate { get; private set; } = 1f;
 	public bool IsPlaying { get; private set; }
-	public PlayStyle Style { get; private set; } = PlayStyle.NORMAL;
 
 	// ---- parts ----
 
@@ -46,8 +45,6 @@ public class Script_SpriteStudio_Root : MonoBehaviour
 		_hidden.Add(_hideNewParts);
 		return _parts.Count - 1;
 	}
-
-	public string PartName(int id) => id >= 0 && id < _parts.Count ? _parts[id] : null;
 
 	// Hides or shows a part. The root is the parent of every part, so the root with its
 	// children sets every part (and parts named later).
@@ -128,7 +125,6 @@ public class Script_SpriteStudio_Root : MonoBehaviour
 		_times = Math.Max(0, times);
 		_playsDone = 0;
 		Rate = rateTime;
-		if (style != PlayStyle.NO_CHANGE) Style = style;
 		_elapsed = Math.Clamp(frameInitial, 0, _end - _start);
 		IsPlaying = true;
 		ShowFrame();

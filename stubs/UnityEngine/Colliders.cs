@@ -8,12 +8,11 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public Vector2 offset { get; set; }
-		public bool isTrigger { get; set; }
 
-		// Enabled, still attached, and on an object that is active in the scene.
+		// Enabled, and on an object that is active in the scene.
 		internal bool Live
 		{
-			get { return enabled && !removed && gameObject != null && gameObject.activeInHierarchy; }
+			get { return enabled && gameObject.activeInHierarchy; }
 		}
 
 		internal Vector2 Centre
@@ -110,9 +109,9 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
-		// Every live collider under the point whose object's layer is in the mask, lowest z first
+		// The live collider under the point whose object's layer is in the mask, lowest z first
 		// (scene order among equals).
-		public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask = -1)
+		public static Collider2D OverlapPoint(Vector2 point, int layerMask = -1)
 		{
 			List<Collider2D> hits = new List<Collider2D>();
 			foreach( GameObject go in Engine.AllObjects() )
@@ -123,12 +122,7 @@ namespace UnityEngine
 					if( c.OverlapPoint(point) ) hits.Add(c);
 				}
 			}
-			return hits.OrderBy(c => c.transform.position.z).ToArray();
-		}
-
-		public static Collider2D OverlapPoint(Vector2 point, int layerMask = -1)
-		{
-			return OverlapPointAll(point, layerMask).FirstOrDefault();
+			return hits.OrderBy(c => c.transform.position.z).FirstOrDefault();
 		}
 	}
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
 		public string clip { get; set; }
 		public float pitch { get; set; } = 1f;
 		public float volume { get; set; } = 1f;
-		public bool loop { get; set; }
 		public bool isPlaying { get; private set; }
 
 		// As in the engine, a source that is disabled or on an inactive object does not play.

@@ -23,10 +23,8 @@ namespace UnityEngine
 			roots.Clear();
 			_pairs.Clear();
 			Errors.Clear();
-			Time.time = 0f;
 			Time.frameCount = 0;
 			Input.Reset();
-			Camera.Reset();
 		}
 
 		// Every object of the scene, roots in order, each followed by its children depth-first.
@@ -40,7 +38,7 @@ namespace UnityEngine
 		static void Collect(Transform t, List<GameObject> all)
 		{
 			all.Add(t.gameObject);
-			for( int i = 0; i < t.childCount; i++ ) Collect(t.GetChild(i), all);
+			foreach( Transform c in t ) Collect(c, all);
 		}
 
 		// One frame: Awake (if missed), Start, FixedUpdate, triggers, Update, LateUpdate.
@@ -57,7 +55,6 @@ namespace UnityEngine
 			Triggers();
 			Phase("Update");
 			Phase("LateUpdate");
-			Time.time += Time.deltaTime;
 			Time.frameCount++;
 			Input.EndFrame();
 		}
@@ -85,10 +82,7 @@ namespace UnityEngine
 		internal static void WakeTree(GameObject go)
 		{
 			if( !go.activeInHierarchy ) return;
-			foreach( Component c in go.components.ToArray() )
-			{
-				if( !c.removed ) Awake(c);
-			}
+			foreach( Component c in go.components.ToArray() ) Awake(c);
 			foreach( Transform child in go.transform ) WakeTree(child.gameObject);
 		}
 
@@ -104,7 +98,7 @@ namespace UnityEngine
 
 		static bool Running(MonoBehaviour b)
 		{
-			return !b.removed && b.enabled && b.gameObject.activeInHierarchy;
+			return b.enabled && b.gameObject.activeInHierarchy;
 		}
 
 		static void Phase(string method)
@@ -130,10 +124,10 @@ namespace UnityEngine
 			return m;
 		}
 
-		static bool Call(Component c, string method, Collider2D arg)
+		static void Call(Component c, string method, Collider2D arg)
 		{
 			MethodInfo m = c is MonoBehaviour ? Method(c.GetType(), method) : null;
-			if( m == null ) return false;
+			if( m == null ) return;
 			try
 			{
 				m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, arg == null ? null : new object[] { arg }, null);
@@ -144,7 +138,6 @@ namespace UnityEngine
 				string at = (e.StackTrace ?? "").Split('\n')[0].Trim();
 				Debug.Sink?.Invoke("Exception in " + c.GetType().Name + "." + method + ": " + e.GetType().Name + ": " + e.Message + " " + at);
 			}
-			return true;
 		}
 
 		// The object that gets a collider's trigger messages: its own, if a component there has
@@ -167,12 +160,12 @@ namespace UnityEngine
 
 		static void Send(Collider2D own, string method, Collider2D other)
 		{
-			if( own.removed || !own.gameObject.activeInHierarchy ) return;
+			if( !own.gameObject.activeInHierarchy ) return;
 			GameObject go = Receiver(own.gameObject, method);
 			if( go == null ) return;
 			foreach( Component c in go.components.ToArray() )
 			{
-				if( !c.removed && go.activeInHierarchy ) Call(c, method, other);
+				if( go.activeInHierarchy ) Call(c, method, other);
 			}
 		}
 
@@ -224,9 +217,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		// Each Step is one fixed frame.
-		public static float deltaTime { get; internal set; } = 0.02f;
-		public static float fixedDeltaTime { get; internal set; } = 0.02f;
-		public static float time { get; internal set; }
+		public static float deltaTime { get; } = 0.02f;
 		public static int frameCount { get; internal set; }
 	}
 
@@ -269,44 +260,29 @@ namespace UnityEngine
 		}
 	}
 
-	// Orthographic, looking down +z, no rotation: the screen height spans 2 * orthographicSize
-	// world units around the camera's position.
+	// Orthographic, looking down +z, no rotation: the screen height spans 10 world units around
+	// the camera's position.
 	public class Camera : Behaviour
 	{
-		static Camera _main, _fallback;
+		static Camera _main;
 
-		public float orthographicSize { get; set; } = 5f;
-
-		// The one set here if it is live, else the first live camera in the scene, else a
-		// camera at (0, 0, -10) kept out of the scene.
+		// One camera at (0, 0, -10), kept out of the scene.
 		public static Camera main
 		{
 			get
 			{
-				if( _main != null && !_main.removed && _main.enabled && _main.gameObject.activeInHierarchy ) return _main;
-				foreach( GameObject go in Engine.AllObjects() )
+				if( _main == null )
 				{
-					Camera c = go.GetComponent<Camera>();
-					if( c != null && c.enabled && go.activeInHierarchy ) return _main = c;
+					_main = new GameObject("Main Camera", false).AddComponent<Camera>();
+					_main.transform.position = new Vector3(0f, 0f, -10f);
 				}
-				if( _fallback == null )
-				{
-					_fallback = new GameObject("Main Camera", false).AddComponent<Camera>();
-					_fallback.transform.position = new Vector3(0f, 0f, -10f);
-				}
-				return _fallback;
+				return _main;
 			}
-			set { _main = value; }
-		}
-
-		internal static void Reset()
-		{
-			_main = _fallback = null;
 		}
 
 		float Unit
 		{
-			get { return 2f * orthographicSize / Screen.height; }
+			get { return 10f / Screen.height; }
 		}
 
 		// z is the distance in front of the camera.

@@ -23,7 +23,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Object> _assets = new Dictionary<string, Object>();
 
 		// Text assets are read from Root/<path>.txt, .csv or .json.
-		public static string Root { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+		static readonly string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
 		// A GameObject becomes a prefab: taken out of the scene (so it never runs) and made
 		// active, so that Instantiate gives active copies. Build it inactive, so that its own
@@ -41,23 +41,23 @@ namespace UnityEngine
 			foreach( string ext in new string[] { ".txt", ".csv", ".json" } )
 			{
 				string file = Path.Combine(Root, path + ext);
-				if( File.Exists(file) ) return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
+				if( File.Exists(file) ) return new TextAsset(File.ReadAllText(file));
 			}
 			return null;
 		}
 	}
 
-	// Int values by key, kept in memory; Save writes "key=value" lines to Path (none if null).
+	// Int values by key, kept in memory; Save writes "key=value" lines to the loaded path (none if null).
 	public static class PlayerPrefs
 	{
 		static readonly SortedDictionary<string, int> _ints = new SortedDictionary<string, int>(StringComparer.Ordinal);
 
-		public static string Path { get; set; }
+		static string _path;
 
-		// Forgets every value, sets Path and reads the file back if there is one.
+		// Forgets every value, sets the path and reads the file back if there is one.
 		public static void Load(string path)
 		{
-			Path = path;
+			_path = path;
 			_ints.Clear();
 			if( path == null || !File.Exists(path) ) return;
 			foreach( string line in File.ReadAllLines(path) )
@@ -72,12 +72,11 @@ namespace UnityEngine
 
 		public static void Save()
 		{
-			if( Path != null ) File.WriteAllLines(Path, _ints.Select(kv => kv.Key + "=" + kv.Value.ToString(CultureInfo.InvariantCulture)));
+			if( _path != null ) File.WriteAllLines(_path, _ints.Select(kv => kv.Key + "=" + kv.Value.ToString(CultureInfo.InvariantCulture)));
 		}
 
 		public static bool HasKey(string key) { return _ints.ContainsKey(key); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { return _ints.TryGetValue(key, out int v) ? v : defaultValue; }
+		public static int GetInt(string key) { return _ints.TryGetValue(key, out int v) ? v : 0; }
 		public static void SetInt(string key, int value) { _ints[key] = value; }
 		public static void DeleteAll() { _ints.Clear(); }
 	}
@@ -113,11 +112,6 @@ namespace UnityEngine
 		public static int NameToLayer(string layerName)
 		{
 			return string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(_names, layerName);
-		}
-
-		public static string LayerToName(int layer)
-		{
-			return layer >= 0 && layer < _names.Length ? _names[layer] : "";
 		}
 	}
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 		}
 
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
-		public static Vector2 one { get { return new Vector2(1f, 1f); } }
 
 		public float sqrMagnitude { get { return x * x + y * y; } }
 		public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
@@ -45,10 +44,7 @@ namespace UnityEngine
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 		public static Vector2 operator *(Vector2 a, float f) { return new Vector2(a.x * f, a.y * f); }
-		public static Vector2 operator *(float f, Vector2 a) { return new Vector2(a.x * f, a.y * f); }
-		public static Vector2 operator /(Vector2 a, float f) { return new Vector2(a.x / f, a.y / f); }
 		// Equal when closer than 1e-5.
 		public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 1e-10f; }
 		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
@@ -85,20 +81,6 @@ namespace UnityEngine
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
 
-		public Vector3 normalized
-		{
-			get
-			{
-				float m = magnitude;
-				return m > 1e-5f ? new Vector3(x / m, y / m, z / m) : zero;
-			}
-		}
-
-		public static float Distance(Vector3 a, Vector3 b)
-		{
-			return (a - b).magnitude;
-		}
-
 		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
 		{
 			Vector3 d = target - current;
@@ -115,10 +97,7 @@ namespace UnityEngine
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float f) { return new Vector3(a.x * f, a.y * f, a.z * f); }
-		public static Vector3 operator *(float f, Vector3 a) { return new Vector3(a.x * f, a.y * f, a.z * f); }
-		public static Vector3 operator /(Vector3 a, float f) { return new Vector3(a.x / f, a.y / f, a.z / f); }
 		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-10f; }
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
@@ -149,14 +128,12 @@ namespace UnityEngine
 
 		public static Color white { get { return new Color(1f, 1f, 1f); } }
 		public static Color black { get { return new Color(0f, 0f, 0f); } }
-		public static Color red { get { return new Color(1f, 0f, 0f); } }
 		public static Color green { get { return new Color(0f, 1f, 0f); } }
 		public static Color blue { get { return new Color(0f, 0f, 1f); } }
 		public static Color yellow { get { return new Color(1f, 0.92f, 0.016f); } }
 		public static Color cyan { get { return new Color(0f, 1f, 1f); } }
 		public static Color magenta { get { return new Color(1f, 0f, 1f); } }
 		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
 		public static Color operator *(Color c, float f) { return new Color(c.r * f, c.g * f, c.b * f, c.a * f); }
 
@@ -168,19 +145,16 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float PI = (float)Math.PI;
-		public const float Deg2Rad = PI / 180f;
-		public const float Rad2Deg = 180f / PI;
+		public const float Deg2Rad = (float)Math.PI / 180f;
+		public const float Rad2Deg = 180f / (float)Math.PI;
 
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Sin(float rad) { return (float)Math.Sin(rad); }
 		public static float Cos(float rad) { return (float)Math.Cos(rad); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
@@ -202,11 +176,6 @@ namespace UnityEngine
 		public static void InitState(int seed)
 		{
 			_rng = new System.Random(seed);
-		}
-
-		public static float value
-		{
-			get { return (float)_rng.NextDouble(); }
 		}
 
 		// max is excluded; with min > max the result lies in (max, min].

@@ -32,15 +32,11 @@ namespace UnityEngine
 			return copy;
 		}
 
-		// A GameObject (or a Component's GameObject) is copied with its whole hierarchy into a new
-		// root of the scene, at the original's world position; the copy's components then wake.
+		// A GameObject is copied with its whole hierarchy into a new root of the scene, at the
+		// original's world position; the copy's components then wake.
 		public static Object Instantiate(Object original)
 		{
-			GameObject source = original is Component c ? c.gameObject : original as GameObject;
-			if( source == null )
-			{
-				return original.CloneShallow();
-			}
+			GameObject source = (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = source.CloneTree(map);
 			foreach( Object o in new List<Object>(map.Values) )
@@ -54,7 +50,7 @@ namespace UnityEngine
 			copy.transform.localPosition = source.transform.position;
 			Engine.AddRoot(copy);
 			Engine.WakeTree(copy);
-			return original is Component ? map[original] : copy;
+			return copy;
 		}
 
 		// Points the copy's references into the original hierarchy at the copied objects, and gives
@@ -93,18 +89,10 @@ namespace UnityEngine
 			}
 		}
 
-		// A GameObject leaves its parent (or the scene) and goes inactive; a Component is removed.
+		// A GameObject leaves its parent (or the scene) and goes inactive.
 		public static void Destroy(Object obj)
 		{
-			if( obj is GameObject go )
-			{
-				go.DestroyNow();
-			}
-			else if( obj is Component c && !(c is Transform) && c.gameObject != null )
-			{
-				c.gameObject.components.Remove(c);
-				c.removed = true;
-			}
+			((GameObject)obj).DestroyNow();
 		}
 	}
 
@@ -117,10 +105,6 @@ namespace UnityEngine
 
 		public int layer;
 		public Transform transform { get; private set; }
-
-		public GameObject() : this("New Game Object")
-		{
-		}
 
 		public GameObject(string name) : this(name, true)
 		{
@@ -278,7 +262,7 @@ namespace UnityEngine
 
 	public class Component : Object
 	{
-		internal bool awoken, started, removed;
+		internal bool awoken, started;
 
 		public GameObject gameObject { get; internal set; }
 
@@ -289,8 +273,7 @@ namespace UnityEngine
 
 		public override string name
 		{
-			get { return gameObject == null ? base.name : gameObject.name; }
-			set { if( gameObject == null ) base.name = value; else gameObject.name = value; }
+			get { return gameObject.name; }
 		}
 
 		public T GetComponent<T>()
@@ -355,11 +338,6 @@ namespace UnityEngine
 			get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
 		}
 
-		public int childCount
-		{
-			get { return _children.Count; }
-		}
-
 		public Transform GetChild(int index)
 		{
 			return _children[index];
@@ -375,11 +353,6 @@ namespace UnityEngine
 			Vector3 s = lossyScale;
 			Vector3 d = world - position;
 			return new Vector3(s.x == 0f ? 0f : d.x / s.x, s.y == 0f ? 0f : d.y / s.y, s.z == 0f ? 0f : d.z / s.z);
-		}
-
-		public void SetParent(Transform p)
-		{
-			SetParent(p, true);
 		}
 
 		// Keeps the world position if asked; localScale is kept as it is either way.
