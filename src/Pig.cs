@@ -371,8 +371,8 @@ public class Pig : GenericTarget
 		_state = eSTATE.TURN;
 		_stay_state = eSTAY.NONE;
 		_start_frame = 0;
-		_end_frame = Script_SpriteStudio_Root.DefaultAnimationLength - 1;
 		PlayAnimationAll( "turn_" + _prev_direction + "_" + _prev_side + "_" + _direction + "_" + _side, 1, 1.0f );
+		_end_frame = _sprite.AnimationLength( _sprite.AnimationNo ) - 1;
 		Utils.TurnTo( _side, transform );
 	}
 
