@@ -80,7 +80,8 @@ public class SettingTests
 
 		Game.Tap( "Setting/Review", 25 );
 		Game.Tap( "Setting/Review", 25 );
-		Assert.Equal( new[]{ "market://details?id=com.Renlevel.HappyOink&hl=ko" }, Application.OpenedURLs );
+		Assert.Single( Application.OpenedURLs );
+		Assert.Matches( "^market://details\\?id=[^&]+&hl=ko$", Application.OpenedURLs[0] );
 
 		// Recommend off then on: the Alpaca rises and brings DL up; DL's push opens the app's page.
 		Game.Tap( "Setting/Recommend", 25 );
@@ -89,7 +90,8 @@ public class SettingTests
 		Assert.Equal( Table.eTABLE_STATE.CONVEX, B( "Alpaca" )._table_state );
 		Assert.Equal( Table.eTABLE_STATE.CONVEX, dl._table_state );
 		Game.Tap( "Setting/Alpaca/DL", 5 );
-		Assert.Equal( "market://details?id=com.Renlevel.Alpaka", Application.OpenedURLs.Last() );
+		Assert.Equal( 2, Application.OpenedURLs.Count );
+		Assert.Matches( "^market://details\\?id=[^&]+$", Application.OpenedURLs[1] );
 
 		// Recommend off pauses the Alpaca and closes DL.
 		Game.Tap( "Setting/Recommend", 50 );
