@@ -140,6 +140,17 @@ public static class Program
 		return friend;
 	}
 
+	// Status buttons of a type, no 0 to count-1, nine a row from y down.
+	public static void StatusButtons( Transform status, string name, Table.eBUTTON type, int count, float y )
+	{
+		for( int n = 0; n < count; n++ )
+		{
+			StatusButton sb = Box<StatusButton>( Obj( status, name + n, -220 + 55 * ( n % 9 ), y - 50 * ( n / 9 ) ), 50, 40 );
+			sb._type = type;
+			sb.no = n;
+		}
+	}
+
 	// A table's look: its surface, side and shadow sprites.
 	public static void Look( Transform table )
 	{
@@ -163,7 +174,7 @@ public static class Program
 	public static void Build()
 	{
 		Engine.Reset();
-		new GameObject( "Manager" ).AddComponent<Data>();
+		Data data = new GameObject( "Manager" ).AddComponent<Data>();
 		GameObject character = new GameObject( "Character" );
 		Transform camera = Obj( character.transform, "Camera" ).transform;
 		camera.localScale = new Vector3( 0.01f, 0.01f, 1 );	// the view's units are a hundredth of the camera's
@@ -246,11 +257,19 @@ public static class Program
 		setting.AddComponent<AudioSource>();
 		setting.AddComponent<SettingManager>();
 
+		// The status tab: a button for each character, for each level of the character with the most levels and for each node
+		// of the level with the most nodes. The panel lies over the field: its buttons rest at z 4000 and nothing raises them.
 		GameObject status = Obj( view, "Status", 0, 300 );
-		StatusButton sb = Box<StatusButton>( Obj( status.transform, "Character_0", 0, 100 ), 80, 60 );
-		sb._type = Table.eBUTTON.CHARACTER;
-		for( int n = 0; n < 2; n++ ){ sb = Box<StatusButton>( Obj( status.transform, "Level_" + n, -50 + 100 * n, 0 ), 80, 60 ); sb._type = Table.eBUTTON.LEVEL; sb.no = n; }
-		for( int n = 0; n < 3; n++ ){ sb = Box<StatusButton>( Obj( status.transform, "Node_" + n, -100 + 100 * n, -100 ), 80, 60 ); sb._type = Table.eBUTTON.NODE; sb.no = n; }
+		status.transform.localPosition += new Vector3( 0, 0, -6000 );
+		int levels = 0, nodes = 0;
+		foreach( DataStatus.sCHARACTER c in data.character )
+		{
+			levels = Mathf.Max( levels, c.node.Length );
+			foreach( DataStatus.sNODE lv in c.node ){ nodes = Mathf.Max( nodes, lv.data.Length ); }
+		}
+		StatusButtons( status.transform, "Character_", Table.eBUTTON.CHARACTER, DataStatus.ID_MAX, 130 );
+		StatusButtons( status.transform, "Level_", Table.eBUTTON.LEVEL, levels, 20 );
+		StatusButtons( status.transform, "Node_", Table.eBUTTON.NODE, nodes, -100 );
 		foreach( Transform b in status.transform ){ Look( b ); }
 		status.AddComponent<StatusManager>();
 		// The collection tab: its pedestals, tables on the ITEM layer.

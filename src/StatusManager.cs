@@ -44,7 +44,7 @@ public class StatusManager : TabManager
 		ShowNodes();
 	}
 
-	// The node buttons of the level shown, with its nodes' states.
+	// The level buttons of the character shown and the node buttons of the level shown, with its nodes' states.
 	private void ShowNodes()
 	{
 		DataStatus.sNODE_DATA[] data = d.character[_id].node[_lv].data;
@@ -52,6 +52,7 @@ public class StatusManager : TabManager
 		{
 			StatusButton sb = child.GetComponent<StatusButton>();
 			if( sb != null && sb._type == Table.eBUTTON.NODE ){ child.gameObject.SetActive( sb.no < data.Length ); }
+			else if( sb != null && sb._type == Table.eBUTTON.LEVEL ){ child.gameObject.SetActive( sb.no < d.character[_id].node.Length ); }
 		}
 		string states = "";
 		foreach( DataStatus.sNODE_DATA n in data ){ states += " " + n.state; }

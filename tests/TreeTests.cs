@@ -74,6 +74,23 @@ public class TreeTests
 	}
 
 	[Fact]
+	public void EveryCharacterLevelAndNodeHasAButtonAndOnlyTheShownCharactersLevelsShow()
+	{
+		Transform status = Game.Start( new Dictionary<string, int>{ { "KEY_OPENING", 0 }, { "KEY_HAPPY", 100000 }, { "KEY_STATE_0_2_5", 1 }, { "KEY_STATE_5_0_0", 1 } } )._status.transform;
+		Game.Tap( "UI/Icon_MODE_2" );
+		Game.Tap( "Status/Level_2" );
+		Game.Tap( "Status/Node_5" );
+		Assert.Equal( 2, PlayerPrefs.GetInt( "KEY_STATE_0_2_5" ) );
+		Assert.Equal( ( true, false ), ( status.FindChild( "Level_15" ).gameObject.activeSelf, status.FindChild( "Level_16" ).gameObject.activeSelf ) );
+		Assert.NotNull( status.FindChild( "Node_8" ) );
+		Game.Tap( "Status/Character_5" );
+		Assert.Equal( ( true, false ), ( status.FindChild( "Level_7" ).gameObject.activeSelf, status.FindChild( "Level_8" ).gameObject.activeSelf ) );
+		Game.Tap( "Status/Node_0" );
+		Assert.Equal( 2, PlayerPrefs.GetInt( "KEY_STATE_5_0_0" ) );
+		NoErrorsIn( "Data", "DataStatus", "StatusManager", "PigManager" );
+	}
+
+	[Fact]
 	public void TheTableIsBuiltFromTheCsvAndTheSaveAndSavesBack()
 	{
 		Data d = NewData( ( "KEY_STATE_0_0_1", 2 ), ( "KEY_SEASON", 2 ), ( "KEY_STOMACH_4", 7 ) );
