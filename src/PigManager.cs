@@ -96,8 +96,17 @@ public class PigManager : Module
 
 	private void Update()
 	{
-		// The save's rabbits come back through the hole, once their first step has hidden them.
-		if( !_admitted ){ _admitted = true; for( int i = 0; i < d.born[(int)Data.eSON.RABBIT]; i++ ){ AdmissionHiberRabbit( i ); } }
+		// The save's friends come back through the hole, once their first step has hidden them.
+		if( !_admitted )
+		{
+			_admitted = true;
+			for( int i = 0; i < d.born[(int)Data.eSON.RABBIT]; i++ ){ AdmissionHiberRabbit( i ); }
+			Readmission( Data.eSON.BUTTERFLY, null, DataStatus.MasterButterflyAdmission );
+			Readmission( Data.eSON.CHICK, DataStatus.MasterChickenAdmission, DataStatus.MasterChickAdmission );
+			Readmission( Data.eSON.DUCK, DataStatus.MasterDuckAdmission, DataStatus.MasterDuckChickAdmission );
+			Readmission( Data.eSON.PENGUIN, null, DataStatus.MasterPenguinAdmission );
+			Readmission( Data.eSON.BAMBI, null, DataStatus.MasterBambiAdmission );
+		}
 		if( d.opening != GameData.eOPENING.NORMAL ){ Opening(); }
 		if( !_balloon.running && !IsOverField( _tab ) && ( _balloon_time -= Time.deltaTime ) <= 0.0f ){ _balloon_time = Random.Range( 30.0f, 60.0f ); _balloon.Appear(); }
 		Happy();
@@ -130,6 +139,15 @@ public class PigManager : Module
 		d.happy += happy;
 		d.Save();
 		_add_point_text.Plus( _parent_pig.transform.localPosition, happy, 2.0f, 1.0f, Utils.Color( 255, 110, 150, 1.0f ) );
+	}
+
+	// Slots 0 to born-1 of a kind, each as its admission handler brings it: the parent bird's (if any) slot 0, then the
+	// young's ids from 0.
+	private void Readmission( Data.eSON son, DataStatus.sUNLOCK.Callback parent, DataStatus.sUNLOCK.Callback young )
+	{
+		int first = ( parent != null ) ? 1 : 0;
+		if( parent != null && d.born[(int)son] > 0 ){ parent( this, new DataStatus.sUNLOCK( parent ) ); }
+		for( int i = first; i < d.born[(int)son]; i++ ){ young( this, new DataStatus.sUNLOCK( i - first, young ) ); }
 	}
 
 	// The old tab leaves, the new one appears, and every creature is told.

@@ -91,6 +91,17 @@ public class TreeTests
 	}
 
 	[Fact]
+	public void ANewStartBringsBackTheSavesFriendsBySlot()
+	{
+		PigManager pm = Game.Start( new Dictionary<string, int>{ { "KEY_OPENING", 0 }, { "KEY_BORN_1", 2 }, { "KEY_BORN_2", 4 }, { "KEY_BORN_6", 1 } } );
+		Func<ArrayList, int, IEnumerable<bool>> shown = ( list, n ) => list.Cast<Chick>().Take( n ).Select( c => c.gameObject.activeSelf );
+		Assert.Equal( new[]{ true, true, false }, shown( pm._butterfly, 3 ) );
+		Assert.Equal( new[]{ true, true, true, true, false }, shown( pm._chick, 5 ) );
+		Assert.Equal( new[]{ true, false, false }, shown( pm._bambi, 2 ).Concat( shown( pm._duck, 1 ) ) );
+		NoErrorsIn( "PigManager", "DataStatus", "Chick" );
+	}
+
+	[Fact]
 	public void TheTableIsBuiltFromTheCsvAndTheSaveAndSavesBack()
 	{
 		Data d = NewData( ( "KEY_STATE_0_0_1", 2 ), ( "KEY_SEASON", 2 ), ( "KEY_STOMACH_4", 7 ) );
