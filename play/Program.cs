@@ -238,7 +238,7 @@ public static class Program
 		balloon.AddComponent<Balloon>();
 
 		GameObject meal = Obj( view, "MealTable", 0, -200 );
-		for( int n = 0; n < 7; n++ ){ Sprite( Box<FoodButton>( Obj( meal.transform, "food", -180 + 60 * n, 0 ), 50, 50 ).transform, "icon" ); }
+		for( int n = 0; n < 7; n++ ){ Sprite( Box<FoodButton>( Obj( meal.transform, "food", -300 + 100 * n, 0 ), 50, 50 ).transform, "icon" ); }	// wider than a 16:9 screen, so it scrolls
 		GameObject line = Obj( meal.transform, "Line" );
 		float[,] lines = { { 0, 80 }, { 0, -80 }, { -250, 0 }, { 250, 0 } };	// T, B, L, R
 		for( int n = 0; n < 4; n++ ){ Sprite( Obj( line.transform, "status_label", lines[n, 0], lines[n, 1] ).transform, "" ); }

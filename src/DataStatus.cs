@@ -996,13 +996,13 @@ public class DataStatus : Module
 		node = SetNode(lv, 10, GetState(), 174000, 3, 6, GetUnlock(1), 3);
 		node.unlock[0] = new sUNLOCK(cr.id, lv.lv, 1);
 		node.unlock[1] = new sUNLOCK(cr.id, lv.lv, 2);
-		node.unlock[2] = new sUNLOCK(1, MasterDuckNewStand);
+		node.unlock[2] = new sUNLOCK(1, MasterDuckNewWalk);
 		node = SetNode(lv, 11, GetState(), 174000, 3, 6, GetUnlock(1), 2);
 		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, 0);
-		node.unlock[1] = new sUNLOCK(1, MasterDuckNewStand);
+		node.unlock[1] = new sUNLOCK(1, MasterDuckNewWalk);
 		node = SetNode(lv, 12, GetState(), 174000, 3, 6, GetUnlock(1), 2);
 		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, 0);
-		node.unlock[1] = new sUNLOCK(1, MasterDuckNewStand);
+		node.unlock[1] = new sUNLOCK(1, MasterDuckNewWalk);
 
 		lv = SetLevel(cr, 4, 42, 92, 1);
 		node = SetNode(lv, 43, GetState(), 176000, 2, 4, GetUnlock(2), 1);

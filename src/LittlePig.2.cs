@@ -195,7 +195,7 @@ public partial class LittlePig : Pig
 			if(UnityEngine.Random.Range(0, 10) == 1 )
 			{
 				//鳴き声のピッチをランダムで設定
-				_audio_oink.pitch = 1f - UnityEngine.Random.Range(0f, 2f);
+				_audio_oink.pitch = 1f - UnityEngine.Random.Range(0f, 0.2f);
 				
 				//鳴き声
 				PlayOink(1, 4);

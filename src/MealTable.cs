@@ -133,7 +133,7 @@ public class MealTable : Table
 		}
 		
 		// スクロールできるかどうか
-		_enable_scroll = true;
+		_enable_scroll = false;
 		FoodButton t_food_left = (FoodButton)_food_list[0];
 		FoodButton t_food_right = (FoodButton)_food_list[_food_list.Count-1];
 		if(Utils.InverseToLocalPosition(t_food_left.transform.position).x < AreaLimit._screen_left + 20){

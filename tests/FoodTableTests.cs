@@ -13,9 +13,9 @@ public class FoodTableTests
 	static MealTable T { get { return Game.Find<MealTable>( "MealTable" ); } }
 
 	// Food unlocked for grass, bait and fish; the parent's milk below 100.
-	static PigManager Open( int milk = 50 )
+	static PigManager Open( int milk = 50, int height = 1920 )
 	{
-		PigManager pm = Game.Start( new Dictionary<string, int>{ { "KEY_OPENING", 0 }, { "KEY_MILK", milk }, { "KEY_FOOD_4", 1 }, { "KEY_FOOD_3", 1 }, { "KEY_FOOD_6", 1 } } );
+		PigManager pm = Game.Start( new Dictionary<string, int>{ { "KEY_OPENING", 0 }, { "KEY_MILK", milk }, { "KEY_FOOD_4", 1 }, { "KEY_FOOD_3", 1 }, { "KEY_FOOD_6", 1 } }, 2, height );
 		Game.Tap( "UI/Icon_MODE_3", 30 );
 		return pm;
 	}
@@ -157,18 +157,23 @@ public class FoodTableTests
 		NoErrorsOfMine();
 	}
 
-	[Fact]
-	public void TheRowWrapsAroundAtBothEnds()
+	// The 16:9 screen is narrower than the row; the 3:4 one holds it all, so a drag leaves it where it is.
+	[Theory]
+	[InlineData( 1920, "STRAWBERRY FISH APPLE GRAPE ORANGE BAIT GRASS" )]
+	[InlineData( 1440, "GRAPE ORANGE BAIT GRASS STRAWBERRY FISH APPLE" )]
+	public void TheRowWrapsAroundAtBothEndsOnlyWhenItOverflowsTheScreen( int height, string left )
 	{
-		Open();
+		Open( 50, height );
 		Func<string> order = () => string.Join( " ", Enumerable.Range( 1, 7 ).Select( i => B( (F)i ) ).OrderBy( b => b.transform.position.x ).Select( b => b._type ) );
-		Vector3 p = B( F.GRASS ).transform.position;
+		Vector3 p = B( F.GRASS ).transform.position, at = p;
 		Drag( p, p - new Vector3( 4.2f, 0, 0 ), 60 );
-		Assert.Equal( "FISH APPLE GRAPE ORANGE BAIT GRASS STRAWBERRY", order() );
+		Assert.Equal( left, order() );
 		float[] x = Enumerable.Range( 1, 7 ).Select( i => B( (F)i ).transform.localPosition.x ).OrderBy( v => v ).ToArray();
-		for( int i = 1; i < 7; i++ ){ Assert.Equal( 60.0f, x[i] - x[i-1], 3 ); }
+		for( int i = 1; i < 7; i++ ){ Assert.Equal( 100.0f, x[i] - x[i-1], 3 ); }
+		Assert.Equal( height == 1440, at == B( F.GRASS ).transform.position );
 		Drag( p, p + new Vector3( 4.2f, 0, 0 ), 60 );
-		Assert.Equal( "BAIT GRASS STRAWBERRY FISH APPLE GRAPE ORANGE", order() );
+		Assert.Equal( "GRAPE ORANGE BAIT GRASS STRAWBERRY FISH APPLE", order() );
+		Assert.Equal( -300.0f, B( F.GRAPE ).transform.localPosition.x, 3 );
 		NoErrorsOfMine();
 	}
 

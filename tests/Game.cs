@@ -7,13 +7,13 @@ using Xunit;
 // Starts the game as the start does, on a save given as PlayerPrefs ints, and drives it.
 public static class Game
 {
-	public static PigManager Start( Dictionary<string, int> save = null, int frames = 2 )
+	public static PigManager Start( Dictionary<string, int> save = null, int frames = 2, int height = 1920 )
 	{
 		PlayerPrefs.Load( null );
 		PlayerPrefs.DeleteAll();
 		if( save != null ){ foreach( var kv in save ){ PlayerPrefs.SetInt( kv.Key, kv.Value ); } }
 		Screen.width = 1080;
-		Screen.height = 1920;
+		Screen.height = height;
 		Random.InitState( 1 );
 		Application.OpenedURLs.Clear();
 		Program.Build();

@@ -45,6 +45,16 @@ public class PigletTests
 		Assert.Empty( Engine.Errors );
 	}
 
+	[Fact]
+	public void AnOinkVariesItsPitchOnlySlightly()
+	{
+		LittlePig lp = (LittlePig)Start( 1 )._parent_pig._little_pig[0];
+		HashSet<float> pitch = new HashSet<float>();
+		for( int f = 0; f < 3000; f++ ){ Game.Frames( 1 ); pitch.Add( lp._audio_oink.pitch ); }
+		Assert.True( pitch.Count > 2 );
+		Assert.All( pitch, p => Assert.InRange( p, 0.8f, 1.0f ) );
+	}
+
 	// Facing right at the parent's side, the way is blocked: the first free one turning to the preferred side; none from inside her.
 	[Theory]
 	[InlineData( -80, ExObject.eSIDE.LEFT, true, ExObject.eDIR.HORIZONTAL_UPWARD )]

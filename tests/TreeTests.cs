@@ -130,6 +130,7 @@ public class TreeTests
 		Assert.Equal( "LEVEL_UP:0_1_-1 UNLOCK:0_1_-1 MasterParentPigNewStand", Kinds( d.Master( 0, 0, 2 ) ) );
 		Assert.Equal( ( 2, 2, DataStatus.eSTATE.ENABLED ), ( d.character[0].level, PlayerPrefs.GetInt( "KEY_LEVEL_0" ), d.character[0].node[1].data[1].state ) );
 		Assert.Equal( 30, d.HappyByElapse( 10 ) );	// cycle 1 pays 1 ten times, cycle 5 pays 5+5 twice
+		Assert.Equal( "UNLOCK:7_3_1 UNLOCK:7_3_2 MasterDuckNewWalk", Kinds( d.Master( 7, 3, 0 ) ) );	// the duck chick's walk faces
 	}
 
 	[Fact]
