@@ -136,8 +136,8 @@ public class Balloon : Module
 		gameObject.SetActive( true );
 
 		// The start and end are 100 units past the edges so the balloon enters and leaves off
-		// screen. The bottom+100 offset is added twice.
-		float y = Random.Range( AreaLimit._screen_bottom+100.0f, AreaLimit._screen_top-100.0f ) + AreaLimit._screen_bottom+100.0f;
+		// screen.
+		float y = Random.Range( AreaLimit._screen_bottom+100.0f, AreaLimit._screen_top-100.0f );
 		float x = 0.0f;
 		if( Random.Range(0,2) == 0 ){ x = AreaLimit._screen_left-100.0f; _target = new Vector2( AreaLimit._screen_right+100.0f, y ); }
 		else{ x = AreaLimit._screen_right+100.0f; _target = new Vector2( AreaLimit._screen_left-100.0f, y ); }

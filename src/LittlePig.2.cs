@@ -624,7 +624,7 @@ public partial class LittlePig : Pig
 						}
 						
 						//交差
-						is_intersection = Utils.IsInterSection( _direction, _side, other._direction, other._side );
+						is_intersection = is_intersection || Utils.IsInterSection( _direction, _side, other._direction, other._side );
 						
 						//転がり中以外
 						if(is_intersection && other._geton_obj == null)

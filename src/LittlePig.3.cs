@@ -969,7 +969,7 @@ public partial class LittlePig : Pig
 					_collision_status_list.Remove( other.gameObject.GetComponent< StatusButton >() );
 				}
 			}
-			else if(obj != null && obj.no == 10)
+			else if(obj != null && obj.no == 72)
 			{
 				_collision_box_list.Remove( obj.GetComponent< PresentBox >() );
 			}

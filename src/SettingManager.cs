@@ -329,6 +329,9 @@ public class SettingManager : TabManager
             return null;
         }
         if(btn._setting_type == SettingButton.eSETTING_TYPE.RECOMMEND){
+            if(side == ExObject.eSIDE.LEFT){
+                return null;
+            }
             return _sb[ALP];
         }
         if(btn._setting_type == SettingButton.eSETTING_TYPE.ALPACA){

@@ -110,7 +110,8 @@ public class SettingTests
 		var R = ExObject.eSIDE.RIGHT;
 		Assert.Null( sm.GetNextToButton( B( "Volume" ), R ) );
 		Assert.Null( sm.GetNextToButton( B( "Review" ), L ) );
-		Assert.Same( B( "Alpaca" ), sm.GetNextToButton( B( "Recommend" ), L ) );
+		Assert.Null( sm.GetNextToButton( B( "Recommend" ), L ) );
+		Assert.Same( B( "Alpaca" ), sm.GetNextToButton( B( "Recommend" ), R ) );
 		Assert.Same( B( "Recommend" ), sm.GetNextToButton( B( "Alpaca" ), L ) );
 		Assert.Null( sm.GetNextToButton( B( "Alpaca" ), R ) );
 		Assert.Null( sm.GetNextToButton( B( "LangEn" ), L ) );
