@@ -1,2 +1,2 @@
-// Imported by LittlePig.3.cs; holds no type.
+// Imported by LittlePig.Collision.cs; holds no type.
 namespace ExEventNamespace {}
