@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J2: the screen fit. The objects AreaLimit looks up, the two markers under the scaled view.
+// The screen fit. The objects AreaLimit looks up, the two markers under the scaled view.
 public class AreaLimitTests
 {
 	[Fact]

@@ -3,7 +3,7 @@ using Library_SpriteStudio;
 using UnityEngine;
 using Xunit;
 
-// J3: the bonus balloon, joined from PigManager (timer, tab changes, the tap on it).
+// The bonus balloon, joined from PigManager (timer, tab changes, the tap on it).
 public class BalloonTests
 {
 	static void NoBalloonErrors()

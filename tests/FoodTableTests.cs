@@ -7,7 +7,7 @@ using Xunit;
 using static System.FormattableString;
 using F = Data.eFOOD_TYPE;
 
-// J6: the food tab (MealTable) on FoodManager, FoodButton, the pedestal (TableMini) and Food.
+// The food tab (MealTable) on FoodManager, FoodButton, the pedestal (TableMini) and Food.
 public class FoodTableTests
 {
 	static MealTable T { get { return Game.Find<MealTable>( "MealTable" ); } }
@@ -46,10 +46,10 @@ public class FoodTableTests
 		Game.Frames( 6 + after, input.ToArray() );
 	}
 
-	static void NoErrorsOfMine()
+	static void NoFoodTableErrors()
 	{
-		string[] mine = { "Table.", "Food.", "FoodButton.", "FoodManager.", "PigManager.GetBgColor", "PigManager.IsRunningFriend" };
-		Assert.Empty( Engine.Errors.Where( e => mine.Any( m => ( e.StackTrace ?? "" ).Contains( m ) ) ) );
+		string[] classes = { "Table.", "Food.", "FoodButton.", "FoodManager.", "PigManager.GetBgColor", "PigManager.IsRunningFriend" };
+		Assert.Empty( Engine.Errors.Where( e => classes.Any( m => ( e.StackTrace ?? "" ).Contains( m ) ) ) );
 	}
 
 	[Fact]
@@ -81,7 +81,7 @@ public class FoodTableTests
 		given.Eating( null, 100 );
 		Assert.Equal( Food.eFOOD_STATE.EATEN, given._food_state );
 		Assert.False( given.gameObject.activeInHierarchy );
-		NoErrorsOfMine();
+		NoFoodTableErrors();
 	}
 
 	[Theory]
@@ -126,7 +126,7 @@ public class FoodTableTests
 		Game.Tap( "UI/Icon_MAIN", 30 );
 		Assert.Equal( Table.eTABLE_STATE.NONE, T._table_state );
 		Assert.False( B( F.GRASS )._box_collider.enabled );
-		NoErrorsOfMine();
+		NoFoodTableErrors();
 	}
 
 	[Fact]
@@ -154,7 +154,7 @@ public class FoodTableTests
 		T.FoodUnlock( F.GRAPE );
 		Tap( F.GRAPE );
 		Assert.Same( B( F.GRAPE ), T._reserve_food );
-		NoErrorsOfMine();
+		NoFoodTableErrors();
 	}
 
 	// The 16:9 screen is narrower than the row; the 3:4 one holds it all, so a drag leaves it where it is.
@@ -174,7 +174,7 @@ public class FoodTableTests
 		Drag( p, p + new Vector3( 4.2f, 0, 0 ), 60 );
 		Assert.Equal( "GRAPE ORANGE BAIT GRASS STRAWBERRY FISH APPLE", order() );
 		Assert.Equal( -300.0f, B( F.GRAPE ).transform.localPosition.x, 3 );
-		NoErrorsOfMine();
+		NoFoodTableErrors();
 	}
 
 	[Theory]

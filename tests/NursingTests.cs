@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// J5 part 2: the parent's nursing at her teats, the piglets' pushes while feeding, and their play's gates.
+// The parent's nursing at her teats, the piglets' pushes while feeding, and their play's gates.
 public class NursingTests
 {
 	// The parent and born piglets stand and walk; more save entries on top.

@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// J5 part 1: the parent pig and her piglets in the field. The parent lies (HIBER) where she is built.
+// The parent pig and her piglets in the field. The parent lies (HIBER) where she is built.
 public class PigletTests
 {
 	// A save past the opening, born piglets, their tree open to standing and walking.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J1: the happiness popup, shown by PigManager's 10 s cycle over the parent pig.
+// The happiness popup, shown by PigManager's 10 s cycle over the parent pig.
 public class PopupTests
 {
 	[Theory]

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J7: the rabbits (Rabbit on Chick), brought in by PigManager.
+// The rabbits (Rabbit on Chick), brought in by PigManager.
 public class RabbitTests
 {
 	// The rabbit's tree nodes "lv_node" mastered, rabbits born, stomach, no opening.

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J8: the settings panel (SettingManager) on its buttons (SettingButton, DlButton, Table) and TabManager.
+// The settings panel (SettingManager) on its buttons (SettingButton, DlButton, Table) and TabManager.
 public class SettingTests
 {
 	static PigManager Open( Dictionary<string, int> save = null )
@@ -17,10 +17,10 @@ public class SettingTests
 
 	static SettingButton B( string name ) { return Game.Find<SettingButton>( "Setting/" + name ); }
 
-	static void NoErrorsOfMine()
+	static void NoSettingErrors()
 	{
-		string[] mine = { "Setting", "Table", "DlButton", "TabManager", "PigManager.Audio" };
-		Assert.Empty( Engine.Errors.Where( e => mine.Any( m => ( e.StackTrace ?? "" ).Contains( m ) ) ) );
+		string[] classes = { "Setting", "Table", "DlButton", "TabManager", "PigManager.Audio" };
+		Assert.Empty( Engine.Errors.Where( e => classes.Any( m => ( e.StackTrace ?? "" ).Contains( m ) ) ) );
 	}
 
 	[Fact]
@@ -46,7 +46,7 @@ public class SettingTests
 		// Leaving the tab lowers every button.
 		Game.Tap( "UI/Icon_MAIN", 110 );
 		foreach( string n in new[]{ "Volume", "Review", "Recommend", "LangEn", "LangJa" } ){ Assert.Equal( Table.eTABLE_STATE.NONE, B( n )._table_state ); }
-		NoErrorsOfMine();
+		NoSettingErrors();
 	}
 
 	[Fact]
@@ -66,7 +66,7 @@ public class SettingTests
 		Assert.Equal( Table.eTABLE_STATE.CONVEX, B( "LangJa" )._table_state );
 		Assert.Equal( Data.eLANG.CN, pm.d.lang );
 		Assert.Equal( 14, B( "Alpaca" )._sprite[0].FrameNow );
-		NoErrorsOfMine();
+		NoSettingErrors();
 	}
 
 	[Fact]
@@ -98,7 +98,7 @@ public class SettingTests
 		Assert.Equal( Data.OFF, pm.d.recommend );
 		Assert.Equal( Table.eTABLE_STATE.NONE, dl._table_state );
 		Assert.Equal( Table.eTABLE_STATE.CONVEX, B( "Alpaca" )._table_state );
-		NoErrorsOfMine();
+		NoSettingErrors();
 	}
 
 	[Fact]

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J9: the opening on a fresh save, its skip button and the bubbles that end it.
+// The opening on a fresh save, its skip button and the bubbles that end it.
 public class SkipTests
 {
 	const string SKIP = "Character/Camera/View/Skip(Clone)";

@@ -6,10 +6,10 @@ using UnityEngine;
 using Xunit;
 using U = DataStatus.sUNLOCK;
 
-// J4: the friendship tree, its status tab, its handlers' targets and the happiness per cycle.
+// The friendship tree, its status tab, its handlers' targets and the happiness per cycle.
 public class TreeTests
 {
-	// Exceptions of this job's classes (other jobs' unfinished code may throw in its own).
+	// Fails on an exception thrown in one of the given classes; others may throw.
 	public static void NoErrorsIn( params string[] classes )
 	{
 		foreach( Exception e in Engine.Errors )
