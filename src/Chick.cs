@@ -57,7 +57,7 @@ public class Chick : GenericTarget
 		Transform view = transform.parent;
 		_parent_pig = _pm._parent_pig;
 		_play_area = view.GetComponentInChildren<PlayArea>();
-		_zoder = view.GetComponentInChildren<ZOrderManager>();
+		_zorder = view.GetComponentInChildren<ZOrderManager>();
 		_area_limit_r_btm = view.FindChild( "AREA_LIMIT_R_BOTTOM" ).gameObject;
 		int chick_no = Init();
 		SetSpriteStudio( chick_no );
@@ -75,7 +75,7 @@ public class Chick : GenericTarget
 		else if( _state == eSTATE.SLEEP ){ OnSleep(); }
 		else if( _state == eSTATE.EATING ){ OnEating(); }
 		SetXYPosition();
-		transform.localPosition = new Vector3( transform.localPosition.x, transform.localPosition.y, _zoder._z_pos[no] );
+		transform.localPosition = new Vector3( transform.localPosition.x, transform.localPosition.y, _zorder._z_pos[no] );
 		ChkSleep();
 		OperStomach();
 	}

@@ -68,7 +68,7 @@ public class Data : DataStatus
 	// The tree, then the saved values.
 	private void Awake()
 	{
-		InitCharaterData();
+		InitCharacterData();
 		volume = GetInt( "KEY_VOLUME", volume );
 		review = GetInt( "KEY_REVIEW", review );
 		recommend = GetInt( "KEY_RECOMMEND", recommend );

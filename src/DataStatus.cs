@@ -250,7 +250,7 @@ public class DataStatus : Module
 	}
 
 	// 初期化時に呼ばれる
-	protected void InitCharaterData()
+	protected void InitCharacterData()
 	{
 		// Local aliases keep the table rows short.
 		const Data.eSEASON NONE   = Data.eSEASON.NONE;

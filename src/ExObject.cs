@@ -65,7 +65,7 @@ public class ExObject : Module
 
 	public int no = 0;
 	public bool running = false;
-	public ZOrderManager _zoder = null;
+	public ZOrderManager _zorder = null;
 
 	public static bool Tag( eSTAY tag, eSTAY val )
 	{

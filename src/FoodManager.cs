@@ -24,7 +24,7 @@ public class FoodManager : TabManager
 
 	public void InitNotifyValue( int count )
 	{
-		_gCOMLETE_INIT_COUNT = count;
+		_gCOMPLETE_INIT_COUNT = count;
 		_gCOMPLETE_NOTIFY = 0;
 	}
 

@@ -66,7 +66,7 @@ public partial class LittlePig : Pig
 		ENTER,
 		EXIT
 	}
-	private ZOrderManager _zoder = null;
+	private ZOrderManager _zorder = null;
 	// 親ぶたアクセス用ポインタ
 	protected ParentPig _parent_pig = null;
 	
@@ -362,12 +362,12 @@ public partial class LittlePig : Pig
 	}
 	
 	// あわあわ中
-	public void BecomeBubble( Transform target, int elaspe_time )
+	public void BecomeBubble( Transform target, int elapse_time )
 	{
 		_effect = (Instantiate( Resources.Load( "prefab/Effect" ) ) as GameObject).GetComponent<Effect>();
 		
 		int layer = 300;
-		_effect.BecomeBubble( target, 0.0f, this, 0.05f, layer, elaspe_time );
+		_effect.BecomeBubble( target, 0.0f, this, 0.05f, layer, elapse_time );
 		
 		FadeoutOink();
 	}
@@ -587,9 +587,9 @@ public partial class LittlePig : Pig
 		
 		// Sorting must run before DecideZOrder, and _z_pos is read only after both, so the arrival
 		// gets a fresh depth.
-		_zoder.SortList();
-		_zoder.DecideZOrder();
-		transform.localPosition = new Vector3( transform.localPosition.x, transform.localPosition.y, _zoder._z_pos[ no ] );
+		_zorder.SortList();
+		_zorder.DecideZOrder();
+		transform.localPosition = new Vector3( transform.localPosition.x, transform.localPosition.y, _zorder._z_pos[ no ] );
 	}
 	
 	public override void Exit( Hole hole )

@@ -14,7 +14,7 @@ public partial class LittlePig : Pig
 		RUN_FR = Data.LPIG_RUN_FR;
 		base.Init();
 		_parent_pig = transform.parent.FindChild( "ParentPig" ).GetComponent<ParentPig>();
-		_zoder = transform.parent.GetComponentInChildren<ZOrderManager>();
+		_zorder = transform.parent.GetComponentInChildren<ZOrderManager>();
 		_layerMask = 1 << LayerMask.NameToLayer( "LITTLE_PIG" );
 		_other_layerMask = 1 << LayerMask.NameToLayer( "ITEM" );
 		gameObject.SetActive( false );
@@ -44,6 +44,6 @@ public partial class LittlePig : Pig
 			if( IsValidMove() ) MoveTowards( _walk_speed*0.15f );
 			else StartStay( _face_dir );
 		}
-		transform.localPosition = new Vector3( transform.localPosition.x, transform.localPosition.y, _zoder._z_pos[ no ] );
+		transform.localPosition = new Vector3( transform.localPosition.x, transform.localPosition.y, _zorder._z_pos[ no ] );
 	}
 }

@@ -171,7 +171,7 @@ public class MealTable : Table
 			this.transform.localPosition = new Vector3(
 				this.transform.localPosition.x,
 				this.transform.localPosition.y,
-				_zoder._z_pos[this.no] + z_offset );
+				_zorder._z_pos[this.no] + z_offset );
 		}
 	}
 
@@ -207,7 +207,7 @@ public class MealTable : Table
 			// 取得可能な食べ物かどうかの判定
 			if(_food_count == 10)
 			{
-				bool t_enable = IsvalidFood();
+				bool t_enable = IsValidFood();
 				// Table animation and the caption change only on a transition between available
 				// and unavailable, so a steady state does not replay Convex or Concave every
 				// check.
@@ -360,7 +360,7 @@ public class MealTable : Table
 	}
 
 	// 取得可能な食べ物かどうかの判定
-	bool IsvalidFood(){
+	bool IsValidFood(){
 		if(_pm.IsRunningFriend()){
 			if(d.season == Data.eSEASON.SUMMER){
 				if(d.stomach[2] == 0){
@@ -450,7 +450,7 @@ public class MealTable : Table
 		// 通知数を初期化
 		_fm.InitNotifyValue(0);
 
-		_enable_food = IsvalidFood();
+		_enable_food = IsValidFood();
 
 		if(_enable_food){
 			// 食べ物を出す

@@ -82,7 +82,7 @@ public class ParentPig : Pig
 		{
 			transform.localPosition = (Vector3)Vector2.MoveTowards( transform.localPosition, _target, _walk_speed*0.15f );
 		}
-		transform.localPosition = new Vector3( transform.localPosition.x, transform.localPosition.y, _zoder._z_pos[no] );
+		transform.localPosition = new Vector3( transform.localPosition.x, transform.localPosition.y, _zorder._z_pos[no] );
 	}
 
 	// A grass given in the field draws her while her milk is not full; at it she eats; the milk full, she lies down to nurse at her next stay.

@@ -156,7 +156,7 @@ public class Pig : GenericTarget
 		_feelings = GetComponent<Feelings>();
 		_feelings.Init( transform.FindChild( "upper/pig/face" ).gameObject );
 		_play_area = view.GetComponentInChildren<PlayArea>();
-		_zoder = view.GetComponentInChildren<ZOrderManager>();
+		_zorder = view.GetComponentInChildren<ZOrderManager>();
 		_AREA_LIMIT_L_TOP = view.FindChild( "AREA_LIMIT_L_TOP" ).gameObject;
 		_AREA_LIMIT_R_BOTTOM = view.FindChild( "AREA_LIMIT_R_BOTTOM" ).gameObject;
 		_default_pos = transform.localPosition;

@@ -132,9 +132,9 @@ public class Rabbit : Penguin
             }
             
             SetXYPosition();
-            // Z comes from the shared z-order table, so _zoder._z_pos must hold index no (30 and
+            // Z comes from the shared z-order table, so _zorder._z_pos must hold index no (30 and
             // up).
-            transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, _zoder._z_pos[no]);
+            transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, _zorder._z_pos[no]);
             
             if(d.IsMaster(DATA_ID, WALK_FR, 0)){
                 if(_state != ExObject.eSTATE.TURN && _state != ExObject.eSTATE.EATING && _state != ExObject.eSTATE.SLEEP){

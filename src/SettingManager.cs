@@ -99,7 +99,7 @@ public class SettingManager : TabManager
         
         _gCOMPLETE_NOTIFY = 0;
         // Setting MAX+1 keeps the panel counted as not finished until Appear resets it to 0.
-        _gCOMLETE_INIT_COUNT = MAX + 1;
+        _gCOMPLETE_INIT_COUNT = MAX + 1;
     }
 
     private void Init()
@@ -232,7 +232,7 @@ public class SettingManager : TabManager
     public override void Appear()
     {
         gameObject.SetActive(true);
-        _gCOMLETE_INIT_COUNT =  0;
+        _gCOMPLETE_INIT_COUNT =  0;
         _gCOMPLETE_NOTIFY = 0;
         
         SetVolume(d.volume, true);
@@ -253,7 +253,7 @@ public class SettingManager : TabManager
     /// </summary>
     public override void Exit()
     {
-        _gCOMLETE_INIT_COUNT = MAX + 1;
+        _gCOMPLETE_INIT_COUNT = MAX + 1;
         for(int i = 0; i < MAX; i++){
             _sb[i].Exit(100);
         }

@@ -6,7 +6,7 @@ using UnityEngine;
 public class TabManager : Module
 {
 	public static int _gCOMPLETE_NOTIFY = 0;		// notices received
-	public static int _gCOMLETE_INIT_COUNT = 0;		// notices awaited
+	public static int _gCOMPLETE_INIT_COUNT = 0;		// notices awaited
 
 	protected AudioSource _audio_b_concave = null;	// press
 	protected AudioSource _audio_b_convex = null;	// release
@@ -14,7 +14,7 @@ public class TabManager : Module
 	public virtual void Appear()
 	{
 		gameObject.SetActive( true );
-		_gCOMLETE_INIT_COUNT = 0;
+		_gCOMPLETE_INIT_COUNT = 0;
 		_gCOMPLETE_NOTIFY = 0;
 	}
 

@@ -127,7 +127,7 @@ public class Table : ExObject
 	{
 		_sprite = new Script_SpriteStudio_Root[]{ Utils.GetChildSpriteStudioRoot( gameObject, "surface" ), Utils.GetChildSpriteStudioRoot( gameObject, "side" ), Utils.GetChildSpriteStudioRoot( gameObject, "shadow" ) };
 		_rest_y = _sprite[0].transform.localPosition.y;
-		_zoder = Utils.ViewObj().GetComponentInChildren<ZOrderManager>();
+		_zorder = Utils.ViewObj().GetComponentInChildren<ZOrderManager>();
 		BoxCollider2D box = GetComponent<BoxCollider2D>();
 		box.offset = new Vector2( box.offset.x, COLLIDER_Y_OFFSET );
 	}

@@ -95,7 +95,7 @@ public class FoodTableTests
 	public void IsValidFoodBySeasonStomachAndMilk( Data.eSEASON season, int hungry, bool valid )
 	{
 		PigManager pm = Open( 100 );
-		MethodInfo isValid = typeof( MealTable ).GetMethod( "IsvalidFood", BindingFlags.Instance | BindingFlags.NonPublic );
+		MethodInfo isValid = typeof( MealTable ).GetMethod( "IsValidFood", BindingFlags.Instance | BindingFlags.NonPublic );
 		Func<bool> check = () => (bool)isValid.Invoke( T, null );
 		pm.d.season = season;
 		for( int i = 0; i < 7; i++ ){ pm.d.stomach[i] = ( i == hungry ) ? 0 : 10; }
