@@ -66,21 +66,20 @@ public class AreaLimit : MonoBehaviour
 	{
 		float game_w = 9.0f;
 		float game_h = 16.0f;
-		float game_t = game_h/game_w;
-		float game_asp = Screen.height;
-		float game_asp2 = Screen.width;
-		float game_asp3 = game_t / (game_asp/game_asp2 );
-		_manager.localScale = new Vector3( 1.0f*game_asp3, 1.0f*game_asp3, 1.0f );
+		float game_ratio = game_h/game_w;
+		float screen_h = Screen.height;
+		float screen_w = Screen.width;
+		float scale = game_ratio / (screen_h/screen_w );
+		_manager.localScale = new Vector3( 1.0f*scale, 1.0f*scale, 1.0f );
 	}
 
 	private void UI()
 	{
 		// The UI anchor height follows screen width: 150 of every 960 pixels, so 1080 wide gives
 		// 168.75 px from the bottom.
-		float hay = (Screen.width)*(150.0f/960.0f);
-		Vector2 pos = Camera.main.ScreenToWorldPoint( new Vector2( Screen.width*0.5f, hay ) );
+		float ui_y = (Screen.width)*(150.0f/960.0f);
+		Vector2 pos = Camera.main.ScreenToWorldPoint( new Vector2( Screen.width*0.5f, ui_y ) );
 		_ui.position = new Vector3( pos.x, pos.y, _ui.position.z );
-		Vector2 temp = Camera.main.WorldToScreenPoint(_ui.position);
 	}
 
 	private void Set()
@@ -95,9 +94,6 @@ public class AreaLimit : MonoBehaviour
 			// The shared centre sits at 60% of screen height, not the true middle.
 			Vector2 screen_center = Camera.main.ScreenToWorldPoint ( new Vector2(Screen.width / 2, Screen.height * 0.6f ) );
 			_screen_center = Utils.InverseToLocalPosition( screen_center );
-
-			screen_center = Camera.main.ScreenToWorldPoint ( new Vector2(Screen.width, Screen.height * 0.8f ));
-			screen_center = Utils.InverseToLocalPosition( screen_center );
 		}
 		else if( _type == eTYPE.RIGHT_BOTTOM )
 		{
@@ -115,11 +111,11 @@ public class AreaLimit : MonoBehaviour
 	{
 		GameObject view = GameObject.Find( "Character/Camera/View" );
 
-		float HEIGHT = 16.0f/9.0f;
-		float now = Mathf.Abs(HEIGHT-(float)Screen.height/(float)Screen.width);
-		view.transform.localPosition = new Vector3 ( 0.0f, now*25.0f, 0.0f );
-		now *= 0.63f;
-		view.transform.localScale = new Vector3( 1.0f-now, 1.0f-now, 1.0f );
+		float ratio_16_9 = 16.0f/9.0f;
+		float gap = Mathf.Abs(ratio_16_9-(float)Screen.height/(float)Screen.width);
+		view.transform.localPosition = new Vector3 ( 0.0f, gap*25.0f, 0.0f );
+		gap *= 0.63f;
+		view.transform.localScale = new Vector3( 1.0f-gap, 1.0f-gap, 1.0f );
 	}
 	
 	private void SetLeftTop()
@@ -128,7 +124,6 @@ public class AreaLimit : MonoBehaviour
 		float y = 0.0f;
 		
 		Vector2 pos = (Vector2)  Camera.main.ScreenToWorldPoint( new Vector2( x, Screen.height-y ) );
-		Vector2 pos2 = Utils.InverseToLocalPosition( pos );
 		// Moves this object onto the screen corner, then reads its local position, so the edges
 		// come out in the parent's space.
 		transform.position = new Vector3( pos.x, pos.y, transform.position.z );

@@ -205,34 +205,34 @@ public class Balloon : Module
 	public void SetShadowColor( PigManager.eTAB tab )
 	{
 		// Multiplying by this red tint colours the upper shadow on the MUL tabs.
-		Color under_color = Utils.Color( 255.0f, 10.0f, 10.0f, 1.0f );
+		Color upper_color = Utils.Color( 255.0f, 10.0f, 10.0f, 1.0f );
 
 		if( tab == PigManager.eTAB.MAIN || tab == PigManager.eTAB.MODE_3 )
 		{
 			 // MAIN and MODE_3 use the colour with no blending. Any other tab leaves the previous
 			 // tint in place.
-			 Color upper_color = Color.white;
-			_cb_shadow[UPPER].SetOverall( KindColorOperation.NON, ref upper_color );
-			_cb_shadow[LOWER].SetOverall( KindColorOperation.NON, ref upper_color );
+			 Color color = Color.white;
+			_cb_shadow[UPPER].SetOverall( KindColorOperation.NON, ref color );
+			_cb_shadow[LOWER].SetOverall( KindColorOperation.NON, ref color );
 		}
 		else if( tab == PigManager.eTAB.MODE_2 )
 		{
 
-			Color upper_color = Table.COLOR_STATUS_SHADOW;
-			_cb_shadow[UPPER].SetOverall( KindColorOperation.MUL, ref under_color );
-			_cb_shadow[LOWER].SetOverall( KindColorOperation.MUL, ref upper_color );
+			Color lower_color = Table.COLOR_STATUS_SHADOW;
+			_cb_shadow[UPPER].SetOverall( KindColorOperation.MUL, ref upper_color );
+			_cb_shadow[LOWER].SetOverall( KindColorOperation.MUL, ref lower_color );
 		}
 		else if( tab == PigManager.eTAB.MODE_4 )
 		{			
-			Color upper_color = Table.COLOR_COLLECTION_SHADOW;
-			_cb_shadow[UPPER].SetOverall( KindColorOperation.MUL, ref under_color );
-			_cb_shadow[LOWER].SetOverall( KindColorOperation.MUL, ref upper_color );
+			Color lower_color = Table.COLOR_COLLECTION_SHADOW;
+			_cb_shadow[UPPER].SetOverall( KindColorOperation.MUL, ref upper_color );
+			_cb_shadow[LOWER].SetOverall( KindColorOperation.MUL, ref lower_color );
 		}
 		else if( tab == PigManager.eTAB.MODE_5 )
 		{
-			Color upper_color = Table.COLOR_SETTING_SHADOW;
-			_cb_shadow[UPPER].SetOverall( KindColorOperation.MUL, ref under_color );
-			_cb_shadow[LOWER].SetOverall( KindColorOperation.MUL, ref upper_color );
+			Color lower_color = Table.COLOR_SETTING_SHADOW;
+			_cb_shadow[UPPER].SetOverall( KindColorOperation.MUL, ref upper_color );
+			_cb_shadow[LOWER].SetOverall( KindColorOperation.MUL, ref lower_color );
 		}
 	}
 

@@ -1372,7 +1372,7 @@ public class DataStatus : Module
 
 		// Read before the crown check even though a crown entry never uses it, so its id and lv
 		// must still index a real character level.
-		sNODE m_node_ = character[m_id].node[m_lv];
+		sNODE m_level = character[m_id].node[m_lv];
 
 		// 王冠
 		if(unlock.type == sUNLOCK.eTYPE.GOLD_CROWN)
@@ -1393,16 +1393,16 @@ public class DataStatus : Module
 
 		if(m_node == -1)
 		{
-			for(int i = 0;i < m_node_.data.Length;i++)
+			for(int i = 0;i < m_level.data.Length;i++)
 			{
 				// The counter keeps going below zero on repeated unlocks. Only the exact step to 0
 				// re-enables a node, so a node the player has already MASTERed is not reset.
-				m_node_.data[i].unlock_count--;
+				m_level.data[i].unlock_count--;
 				// 保存する
-				UnityEngine.PlayerPrefs.SetInt(KEY_UNLOCK+m_id+"_"+m_lv+"_"+i, m_node_.data[i].unlock_count);
-				if(m_node_.data[i].unlock_count == 0)
+				UnityEngine.PlayerPrefs.SetInt(KEY_UNLOCK+m_id+"_"+m_lv+"_"+i, m_level.data[i].unlock_count);
+				if(m_level.data[i].unlock_count == 0)
 				{
-					m_node_.data[i].state = eSTATE.ENABLED;
+					m_level.data[i].state = eSTATE.ENABLED;
 					// 保存する
 					UnityEngine.PlayerPrefs.SetInt(KEY_STATE+m_id+"_"+m_lv+"_"+i, (int)eSTATE.ENABLED);
 				}
@@ -1410,12 +1410,12 @@ public class DataStatus : Module
 		}
 		else
 		{
-			m_node_.data[m_node].unlock_count--;
+			m_level.data[m_node].unlock_count--;
 			// 保存する
-			UnityEngine.PlayerPrefs.SetInt(KEY_UNLOCK+m_id+"_"+m_lv+"_"+m_node, m_node_.data[m_node].unlock_count);
-			if(m_node_.data[m_node].unlock_count == 0)
+			UnityEngine.PlayerPrefs.SetInt(KEY_UNLOCK+m_id+"_"+m_lv+"_"+m_node, m_level.data[m_node].unlock_count);
+			if(m_level.data[m_node].unlock_count == 0)
 			{
-				m_node_.data[m_node].state = eSTATE.ENABLED;
+				m_level.data[m_node].state = eSTATE.ENABLED;
 				// 保存する
 				UnityEngine.PlayerPrefs.SetInt(KEY_STATE+m_id+"_"+m_lv+"_"+m_node, (int)eSTATE.ENABLED);
 			}
@@ -1426,7 +1426,7 @@ public class DataStatus : Module
 		{
 			// A cross-character unlock is reported only once the target level's node 0 is enabled.
 			// Unlocks that open other nodes first stay silent.
-			if(m_node_.data[0].state == eSTATE.ENABLED)
+			if(m_level.data[0].state == eSTATE.ENABLED)
 			{
 				// Level 0 means the character has not appeared yet: it moves to level 1 and is
 				// announced with a plain unlock entry (id only, lv and node -1).

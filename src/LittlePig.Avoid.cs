@@ -236,8 +236,8 @@ public partial class LittlePig : Pig
 			InitGetonObj();
 			InitPlayfulObj();
 			
-			float rad = Utils.GetAngle( other_t.localPosition, transform.localPosition );
-			if(IsRollingForward(rad) && UnityEngine.Random.Range(0, 5) == 1)
+			float angle = Utils.GetAngle( other_t.localPosition, transform.localPosition );
+			if(IsRollingForward(angle) && UnityEngine.Random.Range(0, 5) == 1)
 			{
 				StartRollingForward();
 				
@@ -246,10 +246,10 @@ public partial class LittlePig : Pig
 			}
 			else
 			{
-				eSIDE push_side = GetPushedTo( rad );
+				eSIDE push_side = GetPushedTo( angle );
 				if(UnityEngine.Random.Range(0, 20) == 10)
 				{
-					StartRolling( push_side, rad );
+					StartRolling( push_side, angle );
 				}
 				else
 				{
@@ -495,13 +495,13 @@ public partial class LittlePig : Pig
 									return false;
 								}
 								
-								ePARTS[] pos = new ePARTS[]{ ePARTS.BODY, ePARTS.NOSE, ePARTS.FACE };
+								ePARTS[] parts = new ePARTS[]{ ePARTS.BODY, ePARTS.NOSE, ePARTS.FACE };
 								
-								for(int i=0;i<pos.Length;++i)
+								for(int i=0;i<parts.Length;++i)
 								{
 									if( Utils.ColliderContains( other._collider.GetComponent<Collider2D>(), transform.position ) )
 									{
-										if( IsPossibleToGetOn( other, ePARTS.BODY, pos[i], 8 ) )
+										if( IsPossibleToGetOn( other, ePARTS.BODY, parts[i], 8 ) )
 										{
 											StartGetOnOtherFeed(other);
 											return false;
@@ -787,10 +787,10 @@ public partial class LittlePig : Pig
 							
 							// DeltaAngle gives the signed difference in -180..180. Within ±30 the
 							// other pig lies close to the path toward _target.
-							float rad = Mathf.DeltaAngle(other_angle, target_angle);
+							float delta_angle = Mathf.DeltaAngle(other_angle, target_angle);
 							
 							//相手が真正面に近い方向から接近してきていたら
-							if(-30 < rad && rad < 30)
+							if(-30 < delta_angle && delta_angle < 30)
 							{
 								// rand is 0..29. Values 0..5 (6 in 30) stop if the other touches
 								// the parent. Values up to 10 (11 in 30) stop a walking piglet.
@@ -907,7 +907,7 @@ public partial class LittlePig : Pig
 	}
 	private bool IsPossibleToGetOn( LittlePig other, ePARTS other_parts, ePARTS self_parts, float allow_dis )
 	{
-		bool pos = false;
+		bool possible = false;
 		
 		Vector2 other_pos = other.PartsPos( other_parts );
 		Vector2 self_pos = PartsPos( self_parts );
@@ -916,10 +916,10 @@ public partial class LittlePig : Pig
 		// count.
 		if( allow_dis > Vector2.Distance(other_pos, self_pos) )
 		{
-			pos = true;
+			possible = true;
 		}
 		
-		return pos;
+		return possible;
 	}
 	#endregion
 	

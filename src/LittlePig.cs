@@ -227,10 +227,10 @@ public partial class LittlePig : Pig
 			}
 			else {
 				//ターゲット近くでは正確に向かう
-				float d = _force_target.Distance(transform.localPosition);
+				float target_dis = _force_target.Distance(transform.localPosition);
 				// Within 100 units of the target the pig turns straight toward it. Farther out it
 				// may keep its heading while the target lies within the 30/-30 angle check.
-				if( d>100 ) {
+				if( target_dis>100 ) {
 					if( ChkTargetDeltaAngle(_force_target.pos, 30, -30) ) {
 						if( ChkCollision( dis, dis, new Utils.sMigration( _direction, _side ), Color.black ) == false ) {
 							_go_straight( TargetDistance( Random.Range( 5, 10 ) ) );
@@ -299,8 +299,8 @@ public partial class LittlePig : Pig
 				}
 			}
 			else {
-				float d = _force_target.Distance(transform.localPosition);
-				if( d>100 && ChkTargetDeltaAngle(_force_target.pos, 30, -30) ) {
+				float target_dis = _force_target.Distance(transform.localPosition);
+				if( target_dis>100 && ChkTargetDeltaAngle(_force_target.pos, 30, -30) ) {
 					if( ChkCollision(dis, dis, new Utils.sMigration(_direction,_side), Color.black) == false ) {
 						_go_straight(Random.Range(5,10));
 						_log_1( "(14)" + _direction + " " + _side + " " + _target );
@@ -414,7 +414,7 @@ public partial class LittlePig : Pig
 	{
 		Vector2 pos= Vector2.zero;
 		Utils.sMigration migration = Utils.GetMigration(angle);
-		for( int counter2=0; counter2<5; counter2++ ) {
+		for( int step=0; step<5; step++ ) {
 			bool r = ChkCollisionForSearchPath( start_pos, dis, angle, Utils.Color(213,132,224,0.5f) );
 			if( r==false ) {
 				pos = Utils.GetPosFromDistanceAndAngle( start_pos, dis, Utils.GetStandardAngle( migration.dir, migration.side ) );
@@ -450,7 +450,7 @@ public partial class LittlePig : Pig
 				// Left and right detours grow alternately by 0.4 world units, for at most 10
 				// rounds. Left is tried first each round, so if both would succeed in the same
 				// round, LEFT wins.
-				for( int counter1=0; counter1<10; counter1++ ) {
+				for( int round=0; round<10; round++ ) {
 					//左方向
 					if( left_route != Vector2.zero ) {
 						_log_3( "[L route Chk] " + Utils.InverseToLocalPosition(left_route) );
@@ -460,8 +460,8 @@ public partial class LittlePig : Pig
 							dis = _get_shortest_path_ray_dis(left_route);
 							angle = Utils.GetAngle( left_route, Utils.InverseToWorldPosition(_force_target.pos) );
 							_log_3( "[L route Chk <OK>] " + Utils.InverseToLocalPosition(left_route) + " [target Chk] " + dis + " " + angle);
-							bool l = ChkCollisionForSearchPath( left_route, dis, angle, color );
-							if( l==false ) {//移動可能（親の可動範囲内）
+							bool blocked = ChkCollisionForSearchPath( left_route, dis, angle, color );
+							if( blocked==false ) {//移動可能（親の可動範囲内）
 								_log_3( "[L route TARGET Chk <OK!!!>] " );
 								side = ExObject.eSIDE.LEFT;
 								break;
@@ -477,8 +477,8 @@ public partial class LittlePig : Pig
 							dis = _get_shortest_path_ray_dis(right_route);
 							angle = Utils.GetAngle( right_route, Utils.InverseToWorldPosition(_force_target.pos) );
 							_log_3( "[R route Chk <OK>] " + Utils.InverseToLocalPosition(right_route) + " [target Chk] " + dis + " " + angle);
-							bool l = ChkCollisionForSearchPath( right_route, dis, angle, color );
-							if( l==false ) {//移動可能（親の可動範囲内）
+							bool blocked = ChkCollisionForSearchPath( right_route, dis, angle, color );
+							if( blocked==false ) {//移動可能（親の可動範囲内）
 								_log_3( "[R route TARGET Chk <OK!!!>] " );
 								side = ExObject.eSIDE.RIGHT;
 								break;
@@ -612,19 +612,19 @@ public partial class LittlePig : Pig
 						//親に興味を持つ
 						if( _chase_pig == 11 ) {
 							if( _state!=eSTATE.SLEEP) {
-								// q runs from 0 to 39. Pig number 0 always tries to chase the
+								// rand runs from 0 to 39. Pig number 0 always tries to chase the
 								// parent, and other pigs do so with a 1 in 40 chance. Chasing a
 								// sibling is another 1 in 40 chance, and picking itself is
 								// skipped.
-								int q = Random.Range(0,40);
-								if( no==0 || q==9 ) {
+								int rand = Random.Range(0,40);
+								if( no==0 || rand==9 ) {
 									if(_parent_collision==false) {
 										if( _parent_pig._state==eSTATE.STAY || _parent_pig._state==eSTATE.WALK || _parent_pig._state==eSTATE.RUN || _parent_pig._state==eSTATE.SLEEP ) {
 											DoChaseParent();
 										}
 									}
 								}
-								else if( q==5 && _parent_pig._little_pig.Count>0 ) {
+								else if( rand==5 && _parent_pig._little_pig.Count>0 ) {
 									int who = Random.Range(0, _parent_pig._little_pig.Count );
 									LittlePig pig = (LittlePig)_parent_pig._little_pig[who];
 									if( _parent_pig._little_pig[who]!=null && pig.no!=no ){

@@ -34,13 +34,13 @@ public class Rabbit : Penguin
         }
         // Returns this rabbit's zero-based slot, e.g. "Rabbit_3" gives 2; if the name matches no
         // "Rabbit_1".."Rabbit_4" object, it returns 0.
-        int arrays = 0;
+        int slot = 0;
         for(int i = 0; i < RABBIT_MAX; i++){
             character = GameObject.Find("Character/Camera/View/Rabbit_"+(i+1));
             if(character != null){
                 _chicks[i] = character.GetComponent<Chick>();
                 if(character.name == gameObject.name){
-                    arrays = i;
+                    slot = i;
                     break;
                 }
             }
@@ -48,7 +48,7 @@ public class Rabbit : Penguin
         _collider = transform.FindChild("collider").gameObject.GetComponent<CircleCollider2D>();
         // The starting radius is kept so Admission can restore it each time the rabbit comes back.
         _default_collider_radius = _collider.radius;
-        return arrays;
+        return slot;
     }
     
     protected override void SetSpriteStudio(int chick_no)
@@ -378,11 +378,11 @@ public class Rabbit : Penguin
     private void SetShadowWalkAnimation(float speed)
     {
         int animation_num = Utils.AnimationNo(_shadow, "run");
-        const int frame_max = 1;
+        const int times = 1;
         // Shadow walk uses a single frame, 112 plus the direction.
         int start = 112+(int)_direction;
         int end = start;
-        Utils.AnimationPlay(_shadow, animation_num, frame_max, 0, speed, Script_SpriteStudio_Root.PlayStyle.NO_CHANGE, null, start, "_start", end);
+        Utils.AnimationPlay(_shadow, animation_num, times, 0, speed, Script_SpriteStudio_Root.PlayStyle.NO_CHANGE, null, start, "_start", end);
     }
     
     
