@@ -71,8 +71,6 @@ public class AddPointText : Module
 		Common( limit_time, coef, Utils.Color( 151, 115, 115, 0.8f ) );
 		
 		transform.position = new Vector3( pos.x, _owner.transform.position.y, transform.position.z );
-		_target = new Vector3( transform.position.x, _owner.transform.position.y-0.2f, transform.position.z );
-		// This overwrites the target above, so the text moves toward pos itself.
 		_target = pos;
 	}
 

@@ -1273,8 +1273,7 @@ public class DataStatus : Module
 	/// </summary>
 	public int FaceToID(PigAnimation.eFACE_DIR face_dir)
 	{
-		PigAnimation.eFACE_DIR d = (PigAnimation.eFACE_DIR)Utils.GetFaceDir(face_dir);
-		return _gFACE_TO_ID[(int)d];
+		return _gFACE_TO_ID[Utils.GetFaceDir(face_dir)];
 	}
 
 	// GUI ID から 顔の向きにかえる

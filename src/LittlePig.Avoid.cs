@@ -897,8 +897,7 @@ public partial class LittlePig : Pig
 		{
 			float angle = Utils.GetAngle( PartsPos(ePARTS.NOSE), _force_target.pos );
 			float distance = Vector2.Distance( PartsPos(ePARTS.NOSE), _force_target.pos );
-			Vector2 pos = Utils.GetPosFromDistanceAndAngle( transform.localPosition, distance, angle );
-			return pos;
+			return Utils.GetPosFromDistanceAndAngle( transform.localPosition, distance, angle );
 		}
 		else
 		{
@@ -926,8 +925,6 @@ public partial class LittlePig : Pig
 	#region "回避位置セット"
 	private void SetAvoidPos(LittlePig other)
 	{
-		float dis = Vector2.Distance( transform.localPosition, other.transform.localPosition );
-		
 		float avoid_x = 0, avoid_y = 0;
 		// The step depends on the other's heading. Vertical gives 0.4 on x. NORMAL or
 		// DOWNWARD_SIDE gives 0.3 on x and 0.2 on y. The other diagonals give 0.2 on both.

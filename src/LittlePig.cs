@@ -497,7 +497,6 @@ public partial class LittlePig : Pig
 
 	int GetParentChaseParts()
 	{
-		int index = 0;
 		Vector2 center = AreaLimit._screen_center;
 		int[] parts = {
 			(int)Pig.ePARTS.FOOT_R,
@@ -518,8 +517,7 @@ public partial class LittlePig : Pig
 		// Utils.Min gives a position in the parts array, which is mapped back to the part enum
 		// here.
 		int min = Utils.Min(dis);
-		index = parts[min];
-		return index;
+		return parts[min];
 	}
 
 	protected virtual void Chase()
@@ -544,9 +542,8 @@ public partial class LittlePig : Pig
 							_go_boobs_count = 0;
 							// The path search runs on the first teat assignment, and after that
 							// with a 1 in 20 chance.
-							bool first = (_force_target.boobs==Boobs.ePOS.IGNORE)?true:false;
+							bool first = _force_target.boobs==Boobs.ePOS.IGNORE;
 
-							Boobs.ePOS old = _feed_pos;
 							_feed_pos = _parent_pig._boobs.GetNearBoobs( no, PartsWorldPos(Pig.ePARTS.NOSE), _force_target.boobs );
 							_force_target.Set( _parent_pig._boobs.GetBoobsPosition(_feed_pos,this), _feed_pos );
 

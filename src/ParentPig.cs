@@ -80,7 +80,7 @@ public class ParentPig : Pig
 		_impossible_to_turn = ( _state == eSTATE.TURN ) ? _side : eSIDE.IGNORE;
 		if( _state == eSTATE.WALK || _state == eSTATE.RUN || _state == eSTATE.DASH )
 		{
-			transform.localPosition = (Vector3)Vector2.MoveTowards( transform.localPosition, _target, _walk_speed*0.15f );
+			transform.localPosition = Vector2.MoveTowards( transform.localPosition, _target, _walk_speed*0.15f );
 		}
 		transform.localPosition = new Vector3( transform.localPosition.x, transform.localPosition.y, _zorder._z_pos[no] );
 	}
