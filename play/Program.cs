@@ -215,7 +215,7 @@ public static class Program
 			lp.transform.FindChild( "collider" ).gameObject.layer = LayerMask.NameToLayer( "LITTLE_PIG" );
 			lp.AddComponent<EventLittlePig>().no = n;
 		}
-		for( int n = 1; n <= 4; n++ )
+		for( int n = 1; n <= Rabbit.RABBIT_MAX; n++ )
 		{
 			Rabbit rb = Friend<Rabbit>( view, "Rabbit_" + n, "rabbit_shadow", new[]{ "run_1_", "run_2_" }, "body/rabbit", "legs/rabbit" );
 			Chain( rb.transform, "body/rabbit/body/shoulder/face" );

@@ -195,7 +195,7 @@ public class Balloon : Module
 	{
 		// Plays only when the stored volume is exactly 1; needs at least one AudioSource on this
 		// object.
-		if( _pm.d.volume == 1 )
+		if( _pm.d.volume == Data.ON )
 		{
 			AudioSource[] s = GetComponents<AudioSource>();
 			s[0].Play ();

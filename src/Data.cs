@@ -168,7 +168,7 @@ public class Data : DataStatus
 	// The collection opens once the four season nodes (the parent's level 15) are mastered.
 	public bool IsValidCollection()
 	{
-		for( int i = 0; i < character[ID_PIG].node[15].data.Length; i++ ){ if( !IsMaster( ID_PIG, 15, i ) ){ return false; } }
+		for( int i = 0; i < character[ID_PIG].node[PIG_SEASON].data.Length; i++ ){ if( !IsMaster( ID_PIG, PIG_SEASON, i ) ){ return false; } }
 		return true;
 	}
 }

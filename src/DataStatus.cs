@@ -258,10 +258,6 @@ public class DataStatus : Module
 		const Data.eSEASON SUMMER = Data.eSEASON.SUMMER;
 		const Data.eSEASON AUTUMN = Data.eSEASON.AUTUMN;
 		const Data.eSEASON WINTER = Data.eSEASON.WINTER;
-		// LEVEL_UP (0) is passed as the id argument to an admission callback, so that callback
-		// receives index 0. UNLOCK (-1) as a node means every node on the target level.
-		const int LEVEL_UP  =  0;
-		const int UNLOCK    = -1;
 
 		sCHARACTER cr;
 		sNODE lv;
@@ -274,7 +270,7 @@ public class DataStatus : Module
 		// This node's state is read with an explicit key and a default of ENABLED (1), so it is
 		// the starting node on a fresh save. Every other node defaults to DISABLED through
 		// GetState.
-		node = SetNode(lv, 10, (eSTATE)GetInt(KEY_STATE+ID_PIG+"_"+0+"_"+0, 1), 50, 1, 1, GetUnlock(0), 4);
+		node = SetNode(lv, 10, (eSTATE)GetInt(KEY_STATE+ID_PIG+"_"+0+"_"+0, (int)eSTATE.ENABLED), 50, 1, 1, GetUnlock(0), 4);
 		node.unlock[0] = new sUNLOCK(MasterParentPigNewStand);
 		node.unlock[1] = new sUNLOCK(MasterParentPigStandup);
 		// Two same-level unlocks open nodes 1 and 2. Each of those has an unlock count of 1, so
@@ -285,15 +281,15 @@ public class DataStatus : Module
 		// An unlock count of 1 means either of the two sibling nodes can open level 1. Both point
 		// at it, and each decrement applies to all nodes on that level.
 		node = SetNode(lv, 11, GetState(), 100, 5, 5, GetUnlock(1), 2);
-		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, UNLOCK);
+		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, ALL);
 		node.unlock[1] = new sUNLOCK(MasterParentPigNewStand);
 		node = SetNode(lv, 12, GetState(), 200, 5, 5, GetUnlock(1), 2);
-		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, UNLOCK);
+		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, ALL);
 		node.unlock[1] = new sUNLOCK(MasterParentPigNewStand);
 
 		lv = SetLevel(cr, 1, 42, 92, 2); // ぶーたん２段目
 		// Level 1 nodes need 2 unlocks because both level-0 siblings that point here decrement
-		// them with the UNLOCK target. Only mastering both of those siblings enables them.
+		// them with the ALL target. Only mastering both of those siblings enables them.
 		node = SetNode(lv, 44, GetState(), 500, 1, 1, GetUnlock(2), 2); // BGM再生
 		node.unlock[0] = new sUNLOCK(MasterBGM);
 		node.unlock[1] = new sUNLOCK(cr.id, lv.lv+1, 0);
@@ -430,7 +426,7 @@ public class DataStatus : Module
 
 		lv = SetLevel(cr, 14, 41, 103, 1); // ぶーたん１５段目
 		node = SetNode(lv, 41, GetState(), 83000, 0, 500, GetUnlock(1), 2);
-		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, UNLOCK);
+		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, ALL);
 		node.unlock[1] = new sUNLOCK(MasterParentFood);
 
 		lv = SetLevel(cr, 15, 45, 104, 4); // ぶーたん１６段目
@@ -438,7 +434,7 @@ public class DataStatus : Module
 		node.unlock[0] = new sUNLOCK(ID_BUTTERFLY, 0, 0);
 		// The gold crown unlock is recorded only once every node on this level is MASTER. Each of
 		// the four siblings carries it, so whichever sibling finishes the level triggers it.
-		node.unlock[1] = new sUNLOCK(cr.id, lv.lv, UNLOCK, sUNLOCK.eTYPE.GOLD_CROWN);
+		node.unlock[1] = new sUNLOCK(cr.id, lv.lv, ALL, sUNLOCK.eTYPE.GOLD_CROWN);
 		// The int argument becomes unlock.id, which MasterSeason casts to Data.eSEASON. It only
 		// changes the season while the saved season is NONE, so the first of these siblings
 		// mastered decides it.
@@ -446,17 +442,17 @@ public class DataStatus : Module
 		node.unlock[3] = new sUNLOCK(MasterAllSeason);
 		node = SetNode(lv, 113, GetState(), 85000, 0, 500, GetUnlock(1), 4);
 		node.unlock[0] = new sUNLOCK(ID_CHICKEN, 0, 0);
-		node.unlock[1] = new sUNLOCK(cr.id, lv.lv, UNLOCK, sUNLOCK.eTYPE.GOLD_CROWN);
+		node.unlock[1] = new sUNLOCK(cr.id, lv.lv, ALL, sUNLOCK.eTYPE.GOLD_CROWN);
 		node.unlock[2] = new sUNLOCK(1, MasterSeason);
 		node.unlock[3] = new sUNLOCK(MasterAllSeason);
 		node = SetNode(lv, 114, GetState(), 85000, 0, 500, GetUnlock(1), 4);
 		node.unlock[0] = new sUNLOCK(ID_RABBIT, 0, 0);
-		node.unlock[1] = new sUNLOCK(cr.id, lv.lv, UNLOCK, sUNLOCK.eTYPE.GOLD_CROWN);
+		node.unlock[1] = new sUNLOCK(cr.id, lv.lv, ALL, sUNLOCK.eTYPE.GOLD_CROWN);
 		node.unlock[2] = new sUNLOCK(2, MasterSeason);
 		node.unlock[3] = new sUNLOCK(MasterAllSeason);
 		node = SetNode(lv, 115, GetState(), 85000, 0, 500, GetUnlock(1), 4);
 		node.unlock[0] = new sUNLOCK(ID_PENGUIN, 0, 0);
-		node.unlock[1] = new sUNLOCK(cr.id, lv.lv, UNLOCK, sUNLOCK.eTYPE.GOLD_CROWN);
+		node.unlock[1] = new sUNLOCK(cr.id, lv.lv, ALL, sUNLOCK.eTYPE.GOLD_CROWN);
 		node.unlock[2] = new sUNLOCK(3, MasterSeason);
 		node.unlock[3] = new sUNLOCK(MasterAllSeason);
 
@@ -466,7 +462,7 @@ public class DataStatus : Module
 		node = SetNode(lv, 70, GetState(), 30000, 10, 25, GetUnlock(1), 3);
 		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, 0);
 		node.unlock[1] = new sUNLOCK(MasterLittlePigBorn);
-		node.unlock[2] = new sUNLOCK(LEVEL_UP, MasterLittlePigAdmission);
+		node.unlock[2] = new sUNLOCK(0, MasterLittlePigAdmission);
 
 		lv = SetLevel(cr, 1, 20, 89, 3); // こぶーたん立ち
 		node = SetNode(lv, 10, GetState(), 32000, 10, 25, GetUnlock(1), 4);
@@ -501,10 +497,10 @@ public class DataStatus : Module
 		node.unlock[1] = new sUNLOCK(cr.id, lv.lv, 2);
 		node.unlock[2] = new sUNLOCK(MasterLittlePigNewWalk);
 		node = SetNode(lv, 11, GetState(), 36000, 2, 5, GetUnlock(1), 2);
-		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, UNLOCK);
+		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, ALL);
 		node.unlock[1] = new sUNLOCK(MasterLittlePigNewWalk);
 		node = SetNode(lv, 12, GetState(), 36000, 2, 5, GetUnlock(1), 2);
-		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, UNLOCK);
+		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, ALL);
 		node.unlock[1] = new sUNLOCK(MasterLittlePigNewWalk);
 
 		lv = SetLevel(cr, 4, 42, 92, 1);
@@ -594,7 +590,7 @@ public class DataStatus : Module
 
 		lv = SetLevel(cr, 13, 47, 106, 1);
 		node = SetNode(lv, 47, GetState(), 60000, 0, 10, GetUnlock(1), 1);
-		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, UNLOCK);
+		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, ALL);
 
 		lv = SetLevel(cr, 14, 48, 107, 4);
 		node = SetNode(lv, 50, GetState(), 62000, 0, 10, GetUnlock(1), 1);
@@ -654,12 +650,12 @@ public class DataStatus : Module
 		node.unlock[1] = new sUNLOCK(ID_PIG, 14, 0);
 
 		/**************************************/
-		cr = SetCharacter(ID_BUTTERFLY, 2, GetInt(KEY_LEVEL+ID_BUTTERFLY, 0), SPRING, 3);
+		cr = SetCharacter(ID_BUTTERFLY, 2, GetInt(KEY_LEVEL+ID_BUTTERFLY, 0), SPRING, BFLY_MAX);
 		lv = SetLevel(cr, 0, 65, 72, 1);
 		node = SetNode(lv, 66, GetState(), 90000, 5, 10, GetUnlock(1), 3);
-		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, UNLOCK);
+		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, ALL);
 		node.unlock[1] = new sUNLOCK(MasterButterflyBorn);
-		node.unlock[2] = new sUNLOCK(LEVEL_UP, MasterButterflyAdmission);
+		node.unlock[2] = new sUNLOCK(0, MasterButterflyAdmission);
 
 		lv = SetLevel(cr, 1, 64, 109, 2); // ちょうちょ登場
 		node = SetNode(lv, 68, GetState(), 92000, 3, 6, GetUnlock(1), 1);
@@ -681,12 +677,12 @@ public class DataStatus : Module
 		node.unlock[1] = new sUNLOCK(MasterButterflyBorn);
 		node.unlock[2] = new sUNLOCK(3, MasterButterflyAdmission);
 		node = SetNode(lv, 57, GetState(), 94000, 10, 20,  GetUnlock(1), 3);
-		node.unlock[0] = new sUNLOCK(cr.id, lv.lv, UNLOCK, sUNLOCK.eTYPE.GOLD_CROWN);
+		node.unlock[0] = new sUNLOCK(cr.id, lv.lv, ALL, sUNLOCK.eTYPE.GOLD_CROWN);
 		node.unlock[1] = new sUNLOCK(MasterButterflyBorn);
 		node.unlock[2] = new sUNLOCK(4, MasterButterflyAdmission);
 
 		/**************************************/
-		cr = SetCharacter(ID_CHICKEN, 3, GetInt(KEY_LEVEL+ID_CHICKEN, 0), SUMMER, 7);
+		cr = SetCharacter(ID_CHICKEN, 3, GetInt(KEY_LEVEL+ID_CHICKEN, 0), SUMMER, CHKN_MAX);
 		lv = SetLevel(cr, 0, 65, 73, 1);
 		node = SetNode(lv, 66, GetState(), 90000, 5, 10, GetUnlock(1), 3);
 		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, 0);
@@ -744,16 +740,16 @@ public class DataStatus : Module
 		node = SetNode(lv, 41, GetState(), 100000, 0, 100, GetUnlock(1), 4);
 		node.unlock[0] = new sUNLOCK(ID_CHICK, 0, 0);
 		node.unlock[1] = new sUNLOCK(ID_DUCK, 0, 0);
-		node.unlock[2] = new sUNLOCK(cr.id, lv.lv, UNLOCK, sUNLOCK.eTYPE.GOLD_CROWN);
-		node.unlock[3] = new sUNLOCK(ID_BUTTERFLY, MasterFriendFood);
+		node.unlock[2] = new sUNLOCK(cr.id, lv.lv, ALL, sUNLOCK.eTYPE.GOLD_CROWN);
+		node.unlock[3] = new sUNLOCK((int)Data.eSON.CHICK, MasterFriendFood);
 
 		/**************************************/
-		cr = SetCharacter(ID_CHICK, 4, GetInt(KEY_LEVEL+ID_CHICK, 0), SUMMER, 7);
+		cr = SetCharacter(ID_CHICK, 4, GetInt(KEY_LEVEL+ID_CHICK, 0), SUMMER, CHCK_MAX);
 		lv = SetLevel(cr, 0, 70, 74, 1);
 		node = SetNode(lv, 70, GetState(), 120000, 10, 20, GetUnlock(1), 3);
 		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, 0);
 		node.unlock[1] = new sUNLOCK(MasterChickBorn);
-		node.unlock[2] = new sUNLOCK(LEVEL_UP, MasterChickAdmission);
+		node.unlock[2] = new sUNLOCK(0, MasterChickAdmission);
 
 		lv = SetLevel(cr, 1, 19, 89, 3);
 		node = SetNode(lv, 10, GetState(), 122000, 5, 10, GetUnlock(1), 4);
@@ -817,12 +813,12 @@ public class DataStatus : Module
 		node.unlock[2] = new sUNLOCK(3, MasterChickAdmission);
 		node = SetNode(lv, 57, GetState(), 143000, 10, 20, GetUnlock(1), 4);
 		node.unlock[0] = new sUNLOCK(ID_PENGUIN, 0, 0);
-		node.unlock[1] = new sUNLOCK(cr.id, lv.lv, UNLOCK, sUNLOCK.eTYPE.GOLD_CROWN);
+		node.unlock[1] = new sUNLOCK(cr.id, lv.lv, ALL, sUNLOCK.eTYPE.GOLD_CROWN);
 		node.unlock[2] = new sUNLOCK(MasterChickBorn);
 		node.unlock[3] = new sUNLOCK(4, MasterChickAdmission);
 
 		/**************************************/
-		cr = SetCharacter(ID_RABBIT, 5, GetInt(KEY_LEVEL+ID_RABBIT, 0), AUTUMN, 8);
+		cr = SetCharacter(ID_RABBIT, 5, GetInt(KEY_LEVEL+ID_RABBIT, 0), AUTUMN, RBBT_MAX);
 		lv = SetLevel(cr, 0, 65, 75, 1);
 		node = SetNode(lv, 66, GetState(), 90000, 5, 10, GetUnlock(1), 3);
 		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, 0);
@@ -893,8 +889,8 @@ public class DataStatus : Module
 		lv = SetLevel(cr, 7, 41, 110, 1);
 		node = SetNode(lv, 41, GetState(), 100000, 0, 300, GetUnlock(1), 3);
 		node.unlock[0] = new sUNLOCK(ID_BAMBI, 0, 0);
-		node.unlock[1] = new sUNLOCK(cr.id, lv.lv, UNLOCK, sUNLOCK.eTYPE.GOLD_CROWN);
-		node.unlock[2] = new sUNLOCK(ID_CHICK, MasterFriendFood);
+		node.unlock[1] = new sUNLOCK(cr.id, lv.lv, ALL, sUNLOCK.eTYPE.GOLD_CROWN);
+		node.unlock[2] = new sUNLOCK((int)Data.eSON.RABBIT, MasterFriendFood);
 
 		/**************************************/
 		cr = SetCharacter(ID_DUCK, 6, GetInt(KEY_LEVEL+ID_DUCK, 0), SUMMER, 7);
@@ -954,8 +950,8 @@ public class DataStatus : Module
 		lv = SetLevel(cr, 6, 41, 110, 1);
 		node = SetNode(lv, 41, GetState(), 135000, 0, 300, GetUnlock(1), 3);
 		node.unlock[0] = new sUNLOCK(ID_DUCK_CHICK, 0, 0);
-		node.unlock[1] = new sUNLOCK(cr.id, lv.lv, UNLOCK, sUNLOCK.eTYPE.GOLD_CROWN);
-		node.unlock[2] = new sUNLOCK(ID_CHICKEN, MasterFriendFood);
+		node.unlock[1] = new sUNLOCK(cr.id, lv.lv, ALL, sUNLOCK.eTYPE.GOLD_CROWN);
+		node.unlock[2] = new sUNLOCK((int)Data.eSON.DUCK, MasterFriendFood);
 
 		/**************************************/
 		cr = SetCharacter(ID_DUCK_CHICK, 7, GetInt(KEY_LEVEL+ID_DUCK_CHICK, 0), SUMMER, 7);
@@ -963,7 +959,7 @@ public class DataStatus : Module
 		node = SetNode(lv, 70, GetState(), 160000, 10, 20, GetUnlock(1), 3);
 		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, 0);
 		node.unlock[1] = new sUNLOCK(MasterDuckBorn);
-		node.unlock[2] = new sUNLOCK(LEVEL_UP, MasterDuckChickAdmission);
+		node.unlock[2] = new sUNLOCK(0, MasterDuckChickAdmission);
 
 		lv = SetLevel(cr, 1, 19, 89, 3);
 		node = SetNode(lv, 10, GetState(), 170000, 5, 10, GetUnlock(1), 4);
@@ -1026,12 +1022,12 @@ public class DataStatus : Module
 		node.unlock[1] = new sUNLOCK(MasterDuckBorn);
 		node.unlock[2] = new sUNLOCK(3, MasterDuckChickAdmission);
 		node = SetNode(lv, 57, GetState(), 180000, 10, 20, GetUnlock(1), 3);
-		node.unlock[0] = new sUNLOCK(cr.id, lv.lv, UNLOCK, sUNLOCK.eTYPE.GOLD_CROWN);
+		node.unlock[0] = new sUNLOCK(cr.id, lv.lv, ALL, sUNLOCK.eTYPE.GOLD_CROWN);
 		node.unlock[1] = new sUNLOCK(MasterDuckBorn);
 		node.unlock[2] = new sUNLOCK(4, MasterDuckChickAdmission);
 
 		/**************************************/
-		cr = SetCharacter(ID_PENGUIN, 8, GetInt(KEY_LEVEL+ID_PENGUIN, 0), WINTER, 8);
+		cr = SetCharacter(ID_PENGUIN, 8, GetInt(KEY_LEVEL+ID_PENGUIN, 0), WINTER, PNGN_MAX);
 		lv = SetLevel(cr, 0, 65, 78, 1);
 		node = SetNode(lv, 66, GetState(), 200000, 10, 20, GetUnlock(2), 3);
 		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, 0);
@@ -1113,11 +1109,11 @@ public class DataStatus : Module
 
 		lv = SetLevel(cr, 7, 41, 110, 1);
 		node = SetNode(lv, 41, GetState(), 280000, 0, 50, GetUnlock(1), 2);
-		node.unlock[0] = new sUNLOCK(cr.id, lv.lv, UNLOCK, sUNLOCK.eTYPE.GOLD_CROWN);
-		node.unlock[1] = new sUNLOCK(ID_RABBIT, MasterFriendFood);
+		node.unlock[0] = new sUNLOCK(cr.id, lv.lv, ALL, sUNLOCK.eTYPE.GOLD_CROWN);
+		node.unlock[1] = new sUNLOCK((int)Data.eSON.PENGUIN, MasterFriendFood);
 
 		/**************************************/
-		cr = SetCharacter(ID_BAMBI, 9, GetInt(KEY_LEVEL+ID_BAMBI, 0), AUTUMN, 8);
+		cr = SetCharacter(ID_BAMBI, 9, GetInt(KEY_LEVEL+ID_BAMBI, 0), AUTUMN, BMBI_MAX);
 		lv = SetLevel(cr, 0, 65, 79, 1);
 		node = SetNode(lv, 66, GetState(), 120000, 10, 20, GetUnlock(1), 3);
 		node.unlock[0] = new sUNLOCK(cr.id, lv.lv+1, 0);
@@ -1191,8 +1187,8 @@ public class DataStatus : Module
 
 		lv = SetLevel(cr, 7, 41, 110, 1);
 		node = SetNode(lv, 41, GetState(), 143000, 0, 100, GetUnlock(1), 2);
-		node.unlock[0] = new sUNLOCK(cr.id, lv.lv, UNLOCK, sUNLOCK.eTYPE.GOLD_CROWN);
-		node.unlock[1] = new sUNLOCK(ID_DUCK, MasterFriendFood);
+		node.unlock[0] = new sUNLOCK(cr.id, lv.lv, ALL, sUNLOCK.eTYPE.GOLD_CROWN);
+		node.unlock[1] = new sUNLOCK((int)Data.eSON.BAMBI, MasterFriendFood);
 
 		// The CSV runs after the table is built and overwrites need_point, cycle and point of
 		// every node, so the numbers written above are replaced by the file's values.
@@ -1390,7 +1386,7 @@ public class DataStatus : Module
 			return;
 		}
 
-		if(m_node == -1)
+		if(m_node == ALL)
 		{
 			for(int i = 0;i < m_level.data.Length;i++)
 			{
@@ -1506,11 +1502,11 @@ public class DataStatus : Module
 	/// </summary>
 	private void TemporaryState(int id, int lv, int node, eSTATE state)
 	{
-		if(node != -1)
+		if(node != ALL)
 		{
 			character[id].node[lv].data[node].state = state;
 		}
-		else if(lv != -1)
+		else if(lv != ALL)
 		{
 			for(int i = 0;i < character[id].node[lv].data.Length;i++)
 			{
@@ -1518,7 +1514,7 @@ public class DataStatus : Module
 				Log(id+" "+lv+" "+i+" "+character[id].node[lv].data[i].state);
 			}
 		}
-		else if(id != -1)
+		else if(id != ALL)
 		{
 			for(int i = 0;i < character[id].node.Length;i++)
 			{
@@ -2080,8 +2076,7 @@ public class DataStatus : Module
 	}
 	public static void MasterFriendFood(PigManager pm, sUNLOCK unlock)
 	{
-		// The id field holds a Data.eSON value, cast here directly, so the table's ID_ constants
-		// must line up with eSON.
+		// The id field holds a Data.eSON value.
 		Data.eSON son = (Data.eSON)unlock.id;
 		Utils.Log("MasterFriendFood : "+son.ToString());
 		// The stomach is set to 20 and then run through DecreaseStomach.

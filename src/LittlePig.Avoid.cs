@@ -71,7 +71,7 @@ public partial class LittlePig : Pig
 	{
 		// Without the master flag the scratch animation is not set and only a log entry is
 		// written.
-		if ( ! d.IsMaster( DATA_ID, 13 ) ){
+		if ( ! d.IsMaster( DATA_ID, DataStatus.LPIG_SCRATCH ) ){
 			Log(""); return;
 		}
 

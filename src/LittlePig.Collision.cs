@@ -114,7 +114,7 @@ public partial class LittlePig : Pig
 		// 親にいなければ
 		if (_parent_pig != null && _state != eSTATE.SLEEP && _state != eSTATE.FEED)
 		{
-			int stomach = d.stomach[0];
+			int stomach = d.stomach[(int)Data.eSON.PIG];
 			if(!_feelings._visible)
 			{
 				// Thresholds run from full to empty: above 60 nothing is shown, 31 to 60 shows
@@ -429,7 +429,7 @@ public partial class LittlePig : Pig
 		_admission_no = no;
 		
 		// 初回はランダムに出す
-		if(hole._state == Hole.eHOLE_STATE.NONE && d.born[0] == 1)
+		if(hole._state == Hole.eHOLE_STATE.NONE && d.born[(int)Data.eSON.PIG] == 1)
 		{
 			_admission_no = UnityEngine.Random.Range( 0, 9 );
 		}

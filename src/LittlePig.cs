@@ -728,7 +728,7 @@ public partial class LittlePig : Pig
 	protected bool IsPossibleToScratch(PigAnimation.eFACE_DIR now)
 	{
 		bool r = false;
-		if( DATA.IsMaster(DATA_ID, 13, 0) ) {
+		if( DATA.IsMaster(DATA_ID, DataStatus.LPIG_SCRATCH, 0) ) {
 			// Scratching is allowed only while facing front or up.
 			if (now==PigAnimation.eFACE_DIR.FRONT || now==PigAnimation.eFACE_DIR.UP){
 				r = true;

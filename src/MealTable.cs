@@ -77,9 +77,9 @@ public class MealTable : Table
 		_pedestal.transform.parent = _sprite[0].transform;
 		
 		// 視点移動の画面外指示を外す
-		LOOKIN_POS[2] = new Vector2(-100f, 2.1474836e+09f);
-		LOOKIN_POS[5] = new Vector2(-100f, 2.1474836e+09f);
-		LOOKIN_POS[4] = new Vector2(-100f, 2.1474836e+09f);
+		LOOKIN_POS[2] = new Vector2(-100f, int.MaxValue);
+		LOOKIN_POS[5] = new Vector2(-100f, int.MaxValue);
+		LOOKIN_POS[4] = new Vector2(-100f, int.MaxValue);
 
 		// 開始時は食べ物かどうかの判定も外す
 		_enable_food = false;
@@ -363,19 +363,19 @@ public class MealTable : Table
 	bool IsValidFood(){
 		if(_pm.IsRunningFriend()){
 			if(d.season == Data.eSEASON.SUMMER){
-				if(d.stomach[2] == 0){
+				if(d.stomach[(int)Data.eSON.CHICK] == 0){
 					return true;
-				}else if(d.stomach[3] == 0){
+				}else if(d.stomach[(int)Data.eSON.DUCK] == 0){
 					return true;
 				}
 			}else if(d.season == Data.eSEASON.AUTUMN){
-				if(d.stomach[4] == 0){
+				if(d.stomach[(int)Data.eSON.RABBIT] == 0){
 					return true;
-				}else if(d.stomach[6] == 0){
+				}else if(d.stomach[(int)Data.eSON.BAMBI] == 0){
 					return true;
 				}
 			}else if(d.season == Data.eSEASON.WINTER){
-				if(d.stomach[5] == 0){
+				if(d.stomach[(int)Data.eSON.PENGUIN] == 0){
 					return true;
 				}
 			}

@@ -123,8 +123,8 @@ public class Pig : GenericTarget
 	public List<PigAnimation.eFACE_DIR> _sitting_face = new List<PigAnimation.eFACE_DIR>{ PigAnimation.eFACE_DIR.FRONT };
 
 	// The levels of the standing and sitting faces by face row (UP, FRONT, DOWN), for the parent and a piglet (DATA_ID); -1 none.
-	private static readonly int[,] _gST_FACE_TO_LV = { { 6, 0, 4 }, { 7, 1, 5 } };
-	private static readonly int[,] _gSIT_FACE_TO_LV = { { 11, 10, -1 }, { 11, 10, -1 } };
+	private static readonly int[,] _gST_FACE_TO_LV = { { DataStatus.PIG_STANDUP_UP, DataStatus.PIG_STANDUP_FR, DataStatus.PIG_STANDUP_DW }, { DataStatus.LPIG_STANDUP_UP, DataStatus.LPIG_STANDUP_FR, DataStatus.LPIG_STANDUP_DW } };
+	private static readonly int[,] _gSIT_FACE_TO_LV = { { DataStatus.PIG_SITTING_UP, DataStatus.PIG_SITTING_FR, -1 }, { DataStatus.LPIG_SITTING_UP, DataStatus.LPIG_SITTING_FR, -1 } };
 
 	// The parts' offsets from the body of a piglet-sized pig: along its heading, and up (by ePARTS).
 	private static readonly Vector2[] _gPARTS = {

@@ -53,11 +53,11 @@ public class Rabbit : Penguin
     
     protected override void SetSpriteStudio(int chick_no)
     {
-        SetDataID(5, 2, 1, 3, -1, 5, 7);
+        SetDataID(DataStatus.ID_RABBIT, DataStatus.RBBT_DIR, DataStatus.RBBT_STANDUP, DataStatus.RBBT_WALK, -1, DataStatus.RBBT_SLEEP, DataStatus.RBBT_FOOD);
         
         //Init 摂食メーターの設定
-        SLEEP_LV  = 5;
-        FOOD_LV  = 7;
+        SLEEP_LV  = DataStatus.RBBT_SLEEP;
+        FOOD_LV  = DataStatus.RBBT_FOOD;
         
         _body   = Utils.GetChildSpriteStudioRoot(gameObject, "body/rabbit");
         _legs   = Utils.GetChildSpriteStudioRoot(gameObject, "legs/rabbit");
@@ -225,10 +225,10 @@ public class Rabbit : Penguin
         SetSleepAnimation();
         Utils.TurnTo(_side, transform);
         
-        // Yellow is the default. Once DATA_ID at index 4 is unlocked, gray or yellow is picked at
-        // random, since MAX is excluded from the range.
+        // Yellow is the default. Once the colour level's node 0 is mastered, gray or yellow is
+        // picked at random, since MAX is excluded from the range.
         _color = eCOLOR.YELLOW;
-        if(d.IsMaster(DATA_ID, 4, 0)){
+        if(d.IsMaster(DATA_ID, DataStatus.RBBT_COLOR, 0)){
             _color = (eCOLOR)Random.Range((int)eCOLOR.GRAY, (int)eCOLOR.MAX);
         }
         

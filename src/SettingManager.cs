@@ -60,7 +60,7 @@ public class SettingManager : TabManager
             _sb[i]._setting_type = (SettingButton.eSETTING_TYPE)i;
             // Alpaca (7) gets z index 76; volume, review and recommend get 74 to 76; all language
             // buttons share 77.
-            if(i == 7){
+            if(i == ALP){
                 _sb[i].no = 76;
             }else if(i < 3){
                 _sb[i].no = 74 + i;
