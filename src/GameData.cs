@@ -1,5 +1,5 @@
 /// <summary>
-/// Names of the game's stages.
+/// The game's opening state.
 /// </summary>
 public class GameData
 {
